@@ -1,0 +1,64 @@
+using Android.App;
+using Android.OS;
+using Android.Util;
+using SQLite.Net.Platform.XamarinAndroid;
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using CaldaRel.Shared.Update;
+
+namespace BrideDex.Activities
+{
+    [Activity(Label = "@string/app_name", Theme = "@style/Theme.Dashboard", MainLauncher = true, Icon = "@drawable/ic_launcher", NoHistory = true)]
+    public class DashActivity : Activity
+    {
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.DashActivity);
+        }
+
+
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            initDB();
+        }
+
+        void initDB()
+        {
+            Task.Run(() =>
+            {
+                if (!File.Exists(CaldaRel.Data.MonitorDB.DatabasePath))
+                {
+                    using (var dbAsset = Assets.Open("monitor.db"))
+                    {
+                        using (var dbFile = File.Create(CaldaRel.Data.MonitorDB.DatabasePath))
+                        {
+
+                            dbAsset.CopyTo(dbFile);
+                        }
+                    }
+                }
+            }).ContinueWith((arg) =>
+            {
+                if (arg.Status == TaskStatus.RanToCompletion)
+                    CaldaRel.Data.MonitorDB.InitAsync(new SQLitePlatformAndroid(), ()=> {
+                        if ((int)Build.VERSION.SdkInt > 11)
+                            Thread.Sleep(500);
+                    
+                        
+                        RunOnUiThread(()=>{
+                            StartActivity(typeof(HomeActivity));
+                        });
+                        UpdateService.Start(CaldaRel.Data.MonitorDB.DatabasePath);
+                    }, ()=> {
+                    });
+            });
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Android.Runtime;
+
+namespace BrideDex.Fragments
+{
+	public class Default : BaseFragment
+	{
+		public Default ()
+		{
+		}
+	}
+}

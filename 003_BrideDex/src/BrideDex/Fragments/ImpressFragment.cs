@@ -1,0 +1,73 @@
+using System;
+using Android.OS;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using CaldaRel.Data;
+using CaldaRel.Data.Models;
+using Android.Content;
+using Android.App;
+
+namespace BrideDex.Fragments
+{
+	public class ImpressFragment : BaseFragment
+	{
+		public static string Tag{
+			get{ return "ImpressFragment"; }
+		}
+
+		TextView t_title, t_description, t_disclaimer_title, t_disclaimer_text;
+
+		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+		{
+			return inflater.Inflate (Resource.Layout.fragment_impress, container, false);
+		}
+
+		public override void OnViewCreated (View view, Bundle savedInstanceState)
+		{
+			base.OnViewCreated (view, savedInstanceState);
+			InitViews (view);
+
+			GetImpressData ();
+		}
+
+
+		protected void GetImpressData(){
+			MonitorDB.GetImprintAsync ((Imprint imprint) => {
+				if(imprint != null){
+					Activity.RunOnUiThread(()=>{
+						var title = imprint.title;
+						var desc = imprint.description;
+						var disclTitle = imprint.disclaimer_title;
+						var discl = imprint.disclaimer;
+
+						t_title.Text = title;
+						t_description.Text = desc;
+						t_disclaimer_title.Text = disclTitle;
+						t_disclaimer_text.Text = discl;
+					});
+				}
+			}, (Exception obj) => {
+				Log.Error("InfoActivity", "GetImpressData ex: "+obj);
+			});
+		}
+
+
+		protected void InitViews(View view){
+			t_title = view.FindViewById<TextView> (Resource.Id.t_title);
+			t_description = view.FindViewById<TextView> (Resource.Id.t_description);
+			t_disclaimer_title = view.FindViewById<TextView> (Resource.Id.t_disclaimer_title);
+			t_disclaimer_text = view.FindViewById<TextView> (Resource.Id.t_disclaimer_text);
+
+			t_description.Click += (object sender, EventArgs args) => {
+
+				var action = "app.de.caldarel.info_kontakt.impressum";
+				var acType = "ID_Button_Email";
+				var customData = new System.Collections.Generic.Dictionary<string,string>();
+				customData.Add("ck12", "info@tradefair.example");
+				customData.Add("cb5", "kontaktaufnahme_email");
+				Com.Bravobex.Android.Tracking.Bravobex.TrackAction(action, acType, customData);
+			};
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace BrideDex
+{	
+	public interface IBravobexAdapter
+	{
+		void TrackFragment(int position);
+	}
+}

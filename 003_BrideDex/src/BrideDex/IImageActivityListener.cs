@@ -1,0 +1,8 @@
+namespace BrideDex
+{	
+	public interface IImageActivityListener
+	{
+		void SetImagePosition(int position);
+		int GetImagePosition();
+	}
+}

@@ -1,0 +1,10 @@
+namespace BrideDex.Views
+{
+	public enum MFCalendarItemViewType
+	{
+		Start,
+		End,
+		Middle,
+		StartAndEnd
+	}
+}

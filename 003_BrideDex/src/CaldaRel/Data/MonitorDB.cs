@@ -57,7 +57,7 @@ namespace CaldaRel.Data
             var task = Connection.Table<Apps>().Where(it => it.link_android != null && it.link_android != "").OrderBy(it => it.title).ToListAsync();
             task.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)
@@ -75,7 +75,7 @@ namespace CaldaRel.Data
             var task = Connection.Table<Contact>().Where(it => it.lang == Constants.DeviceLanguage).ToListAsync();
             task.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)
@@ -93,7 +93,7 @@ namespace CaldaRel.Data
             var task = Connection.Table<Country>().ToListAsync();
             task.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)
@@ -134,7 +134,7 @@ namespace CaldaRel.Data
             var task = Connection.Table<FeedGroup>().OrderBy(it => it.position).ToListAsync();
             task.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)
@@ -223,7 +223,7 @@ namespace CaldaRel.Data
 
             listTask.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)
@@ -277,7 +277,7 @@ namespace CaldaRel.Data
             var task = Connection.Table<Imprint>().Where(it => it.lang == Constants.DeviceLanguage).ToListAsync();
             task.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)
@@ -295,7 +295,7 @@ namespace CaldaRel.Data
             var task = Connection.Table<Infoview>().Where(it => it.lang == Constants.DeviceLanguage).ToListAsync();
             task.ContinueWith(t =>
             {
-                var ex = t.Exception;
+                Exception ex = t.Exception;
                 if (ex.InnerException != null)
                     ex = ex.InnerException;
                 if (errorAction != null)

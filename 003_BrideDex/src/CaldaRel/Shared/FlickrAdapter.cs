@@ -13,7 +13,7 @@ namespace CaldaRel.Shared
 			get {
 				if (_client == null)
 				{
-                    _client = new RestClient("https://api.flickr.com/services/rest/");
+                    _client = new RestClient(Settings.Constants.FlickrWeb);
 				}
 
 				return _client;

@@ -36,7 +36,8 @@ namespace CaldaRel.Shared
 
         public static void GetFeedAsync(string feedUrl, Action<RssContainer> actionSuccess, Action<Exception> actionFailure)
         {
-            var request = new RestRequest(feedUrl);
+            client.BaseUrl = new Uri(feedUrl); // RestSharp 105 takes the address from BaseUrl only
+            var request = new RestRequest();
             request.Method = RestSharp.Method.GET;
             request.RequestFormat = RestSharp.DataFormat.Xml;
 			client.Timeout = Settings.Constants.TimeoutRSS;

@@ -34,7 +34,8 @@ namespace CaldaRel.Shared
 
 		public static void GetFeedAsync(string feedUrl, Action<TwitterFeedContainer> actionSuccess, Action<Exception> actionFailure)
 		{
-			var request = new RestRequest(feedUrl);
+			client.BaseUrl = new Uri(feedUrl); // RestSharp 105 takes the address from BaseUrl only
+			var request = new RestRequest();
 			request.Method = RestSharp.Method.GET;
 			request.RequestFormat = RestSharp.DataFormat.Json;
 			client.Timeout = Settings.Constants.TimeoutTwitter;

@@ -21,7 +21,7 @@ namespace CaldaRel.Shared
             {
                 if (_client == null)
                 {
-                    _client = new RestClient("https://www.googleapis.com/youtube/v3/");
+                    _client = new RestClient(Settings.Constants.YouTubeWeb);
                 }
 
                 return _client;

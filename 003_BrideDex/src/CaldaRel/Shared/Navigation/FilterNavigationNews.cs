@@ -82,7 +82,7 @@ namespace CaldaRel.Shared.Navigation
                     var values = filterNavigationGroup.SelectedItems.Select(it => it.Value).ToArray();
                     UserSettings.SaveStringArray(filterNavigationGroup.Key, values);
                 }
-                else if (filterNavigationGroup.FilterType == FilterNavigationGroupType.Choice)
+                else if (filterNavigationGroup.FilterType == FilterNavigationGroupType.SingleChoice)
                 {
                     var value = filterNavigationGroup.SelectedItems.Select(it => it.Value).First();
                     UserSettings.SaveString(filterNavigationGroup.Key, value);

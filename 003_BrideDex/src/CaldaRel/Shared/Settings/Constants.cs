@@ -30,6 +30,8 @@ namespace CaldaRel.Shared.Settings
         }
 
         public static string DBUpdateWeb = "http://updates.example/apps/monitorapp/v1.2/";
+        public static string YouTubeWeb = "https://www.googleapis.com/youtube/v3/";
+        public static string FlickrWeb = "https://api.flickr.com/services/rest/";
 		public static string FlickrApiKey = "YOUR_FLICKR_API_KEY";
 		public static string FlickrUserID = "YOUR_FLICKR_USER_ID";
 

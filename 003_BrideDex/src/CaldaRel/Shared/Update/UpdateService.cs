@@ -69,7 +69,7 @@ namespace CaldaRel.Shared.Update
                                     {
                                         File.Delete(OkFile);
                                     }
-                                    client.Timeout = TimeSpan.FromSeconds(60);
+                                    client = new HttpClient() { Timeout = TimeSpan.FromSeconds(60) }; // a used HttpClient takes no new Timeout
                                     var result = client.GetAsync(Constants.DBUpdateWeb + "monitor.db", HttpCompletionOption.ResponseHeadersRead);
                                     bool copyOk = false;
                                     using (var outputStream = File.Create(TmpFile))
@@ -79,7 +79,7 @@ namespace CaldaRel.Shared.Update
                                             resultStream.Result.CopyTo(outputStream);
                                             outputStream.Flush();
 
-                                            if (resultStream.Result.Length > 1000)
+                                            if (outputStream.Length > 1000)
                                             {
                                                 File.Create(OkFile);
                                                 copyOk = true;

@@ -1,0 +1,8 @@
+namespace CaldaRel.Data.Models
+{
+    public class Apps
+    {
+        public string title { get; set; }
+        public string link_android { get; set; }
+    }
+}

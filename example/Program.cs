@@ -10,8 +10,10 @@ namespace Example
 			case "bindings":
 				Bindings.Run ();
 				return 0;
+			case "start":
+				return Start.Run (args);
 			default:
-				Console.WriteLine ("usage: dotnet run --project example -- bindings");
+				Console.WriteLine ("usage: dotnet run --project example -- bindings | start DATAFOLDER [PORT]");
 				return 1;
 			}
 		}

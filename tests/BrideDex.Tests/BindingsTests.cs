@@ -6,7 +6,7 @@ using Com.Bravobex.Android.Tracking;
 using Net.Hockeyapp.Android.Utils;
 using Xunit;
 
-namespace BrideDex.Tests
+namespace BrideDexTests
 {
 	// Job 11: the two binding parts, called as the app calls them.
 	[Collection ("AppDirectory")]

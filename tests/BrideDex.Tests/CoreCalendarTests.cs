@@ -7,9 +7,9 @@ using CaldaRel.Data.Models;
 using CaldaRel.Shared.Calendar;
 using CaldaRel.Shared.Navigation;
 using Xunit;
-using static BrideDex.Tests.CoreEnv;
+using static BrideDexTests.CoreEnv;
 
-namespace BrideDex.Tests
+namespace BrideDexTests
 {
 	[Collection ("Core")]
 	public class CoreCalendarTests

@@ -5,9 +5,9 @@ using System.Linq;
 using CaldaRel.Data;
 using CaldaRel.Data.Models;
 using Xunit;
-using static BrideDex.Tests.CoreEnv;
+using static BrideDexTests.CoreEnv;
 
-namespace BrideDex.Tests
+namespace BrideDexTests
 {
 	[Collection ("Core")]
 	public class CoreDataTests

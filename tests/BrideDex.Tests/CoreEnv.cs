@@ -13,7 +13,7 @@ using Servers;
 using SQLite.Net.Platform.XamarinAndroid;
 using Xunit;
 
-namespace BrideDex.Tests
+namespace BrideDexTests
 {
 	[CollectionDefinition ("Core")]
 	public class CoreCollection : ICollectionFixture<CoreEnv.Fixture>

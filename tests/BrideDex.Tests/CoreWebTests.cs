@@ -9,9 +9,9 @@ using CaldaRel.Data.Models;
 using CaldaRel.Shared;
 using CaldaRel.Shared.Update;
 using Xunit;
-using static BrideDex.Tests.CoreEnv;
+using static BrideDexTests.CoreEnv;
 
-namespace BrideDex.Tests
+namespace BrideDexTests
 {
 	[Collection ("Core")]
 	public class CoreWebTests

@@ -37,6 +37,36 @@ namespace BrideDex
 			// aapt resource value: 0x7f040005
 			public const int slide_out_right = 2130968581;
 			
+			// aapt resource value: 0x7f040006
+			public const int abc_fade_in = 2130968582;
+			
+			// aapt resource value: 0x7f040007
+			public const int abc_fade_out = 2130968583;
+			
+			// aapt resource value: 0x7f040008
+			public const int alpha_out = 2130968584;
+			
+			// aapt resource value: 0x7f040009
+			public const int animTranslateSlideLeftEnter = 2130968585;
+			
+			// aapt resource value: 0x7f04000a
+			public const int animTranslateSlideLeftLeave = 2130968586;
+			
+			// aapt resource value: 0x7f04000b
+			public const int animTranslateSlideLeftOppositeEnter = 2130968587;
+			
+			// aapt resource value: 0x7f04000c
+			public const int animTranslateSlideLeftOppositeLeave = 2130968588;
+			
+			// aapt resource value: 0x7f04000d
+			public const int pull_in_left = 2130968589;
+			
+			// aapt resource value: 0x7f04000e
+			public const int push_out_right = 2130968590;
+			
+			// aapt resource value: 0x7f04000f
+			public const int right_in = 2130968591;
+			
 			static Animation()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -52,6 +82,9 @@ namespace BrideDex
 			
 			// aapt resource value: 0x7f090000
 			public const int months = 2131296256;
+			
+			// aapt resource value: 0x7f090001
+			public const int calendar_month_short = 2131296257;
 			
 			static Array()
 			{
@@ -176,6 +209,21 @@ namespace BrideDex
 			
 			// aapt resource value: 0x7f060008
 			public const int textcolor_actionbar = 2131099656;
+			
+			// aapt resource value: 0x7f060021
+			public const int app_background_light = 2131099681;
+			
+			// aapt resource value: 0x7f060022
+			public const int bg_subbar_color = 2131099682;
+			
+			// aapt resource value: 0x7f060023
+			public const int blue = 2131099683;
+			
+			// aapt resource value: 0x7f060024
+			public const int lightblue = 2131099684;
+			
+			// aapt resource value: 0x7f060025
+			public const int violetblue = 2131099685;
 			
 			static Color()
 			{
@@ -479,6 +527,18 @@ namespace BrideDex
 			// aapt resource value: 0x7f020045
 			public const int yt_default = 2130837573;
 			
+			// aapt resource value: 0x7f020046
+			public const int der_mensch_braucht_digital_600px = 2130837574;
+			
+			// aapt resource value: 0x7f020047
+			public const int holder_image = 2130837575;
+			
+			// aapt resource value: 0x7f020048
+			public const int no_image = 2130837576;
+			
+			// aapt resource value: 0x7f020049
+			public const int placeholder = 2130837577;
+			
 			static Drawable()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -723,6 +783,177 @@ namespace BrideDex
 			// aapt resource value: 0x7f08003d
 			public const int youtube_progress = 2131230781;
 			
+			// aapt resource value: 0x7f08004d
+			public const int action_bar_title = 2131230797;
+			
+			// aapt resource value: 0x7f08004e
+			public const int action_filter = 2131230798;
+			
+			// aapt resource value: 0x7f08004f
+			public const int action_share = 2131230799;
+			
+			// aapt resource value: 0x7f080050
+			public const int bottomOuterBar = 2131230800;
+			
+			// aapt resource value: 0x7f080051
+			public const int button_commit_search_close = 2131230801;
+			
+			// aapt resource value: 0x7f080052
+			public const int container = 2131230802;
+			
+			// aapt resource value: 0x7f080053
+			public const int detail_layout = 2131230803;
+			
+			// aapt resource value: 0x7f080054
+			public const int drawer_list_1 = 2131230804;
+			
+			// aapt resource value: 0x7f080055
+			public const int drawer_list_2 = 2131230805;
+			
+			// aapt resource value: 0x7f080056
+			public const int event_close_button = 2131230806;
+			
+			// aapt resource value: 0x7f080057
+			public const int event_date = 2131230807;
+			
+			// aapt resource value: 0x7f080058
+			public const int event_title = 2131230808;
+			
+			// aapt resource value: 0x7f080059
+			public const int gridview = 2131230809;
+			
+			// aapt resource value: 0x7f08005a
+			public const int image_item_image = 2131230810;
+			
+			// aapt resource value: 0x7f08005b
+			public const int imageView1 = 2131230811;
+			
+			// aapt resource value: 0x7f08005c
+			public const int imageViewSponsorIcon = 2131230812;
+			
+			// aapt resource value: 0x7f08005d
+			public const int interval_label = 2131230813;
+			
+			// aapt resource value: 0x7f08005e
+			public const int interval_value = 2131230814;
+			
+			// aapt resource value: 0x7f08005f
+			public const int layout_bg = 2131230815;
+			
+			// aapt resource value: 0x7f080060
+			public const int left_icon = 2131230816;
+			
+			// aapt resource value: 0x7f080061
+			public const int list_frame_wrapper = 2131230817;
+			
+			// aapt resource value: 0x7f080062
+			public const int location_label = 2131230818;
+			
+			// aapt resource value: 0x7f080063
+			public const int location_value = 2131230819;
+			
+			// aapt resource value: 0x7f080064
+			public const int lv_activity_progress = 2131230820;
+			
+			// aapt resource value: 0x7f080065
+			public const int mAction_bar = 2131230821;
+			
+			// aapt resource value: 0x7f080066
+			public const int mail_label = 2131230822;
+			
+			// aapt resource value: 0x7f080067
+			public const int mail_value = 2131230823;
+			
+			// aapt resource value: 0x7f080068
+			public const int menu_calendar_month = 2131230824;
+			
+			// aapt resource value: 0x7f080069
+			public const int menu_search = 2131230825;
+			
+			// aapt resource value: 0x7f08006a
+			public const int mobile_website = 2131230826;
+			
+			// aapt resource value: 0x7f08006b
+			public const int mViewPager = 2131230827;
+			
+			// aapt resource value: 0x7f08006c
+			public const int organizer_label = 2131230828;
+			
+			// aapt resource value: 0x7f08006d
+			public const int organizer_value = 2131230829;
+			
+			// aapt resource value: 0x7f08006e
+			public const int overlay_fragment = 2131230830;
+			
+			// aapt resource value: 0x7f08006f
+			public const int platz_label = 2131230831;
+			
+			// aapt resource value: 0x7f080070
+			public const int platz_value = 2131230832;
+			
+			// aapt resource value: 0x7f080071
+			public const int progress_bar_loading = 2131230833;
+			
+			// aapt resource value: 0x7f080072
+			public const int search_list_layout = 2131230834;
+			
+			// aapt resource value: 0x7f080073
+			public const int searchtext = 2131230835;
+			
+			// aapt resource value: 0x7f080074
+			public const int t_appinfo_text = 2131230836;
+			
+			// aapt resource value: 0x7f080075
+			public const int t_appinfo_title = 2131230837;
+			
+			// aapt resource value: 0x7f080076
+			public const int t_appinfo_version = 2131230838;
+			
+			// aapt resource value: 0x7f080077
+			public const int t_description = 2131230839;
+			
+			// aapt resource value: 0x7f080078
+			public const int t_disclaimer_text = 2131230840;
+			
+			// aapt resource value: 0x7f080079
+			public const int t_disclaimer_title = 2131230841;
+			
+			// aapt resource value: 0x7f08007a
+			public const int t_headline = 2131230842;
+			
+			// aapt resource value: 0x7f08007b
+			public const int t_info_text = 2131230843;
+			
+			// aapt resource value: 0x7f08007c
+			public const int t_info_title = 2131230844;
+			
+			// aapt resource value: 0x7f08007d
+			public const int t_mail = 2131230845;
+			
+			// aapt resource value: 0x7f08007e
+			public const int t_phone = 2131230846;
+			
+			// aapt resource value: 0x7f08007f
+			public const int t_title = 2131230847;
+			
+			// aapt resource value: 0x7f080080
+			public const int textlabel1 = 2131230848;
+			
+			// aapt resource value: 0x7f080081
+			public const int textlabel2 = 2131230849;
+			
+			// aapt resource value: 0x7f080082
+			public const int textview1 = 2131230850;
+			
+			// aapt resource value: 0x7f080083
+			public const int textview2 = 2131230851;
+			
+			// aapt resource value: 0x7f080084
+			public const int time_label = 2131230852;
+			
+			// aapt resource value: 0x7f080085
+			public const int time_value = 2131230853;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -898,6 +1129,147 @@ namespace BrideDex
 			// aapt resource value: 0x7f030035
 			public const int item_youtube = 2130903093;
 			
+			// aapt resource value: 0x7f030036
+			public const int ActionbarTitle = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int activity_image_view = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int activity_news_listheader = 2130903096;
+			
+			// aapt resource value: 0x7f030039
+			public const int activity_news_listitem_video = 2130903097;
+			
+			// aapt resource value: 0x7f03003a
+			public const int ActivityPhoneNews = 2130903098;
+			
+			// aapt resource value: 0x7f03003b
+			public const int AppPagerActivity = 2130903099;
+			
+			// aapt resource value: 0x7f03003c
+			public const int custom_actionbar = 2130903100;
+			
+			// aapt resource value: 0x7f03003d
+			public const int CustomActionBarTitle = 2130903101;
+			
+			// aapt resource value: 0x7f03003e
+			public const int DashActivity = 2130903102;
+			
+			// aapt resource value: 0x7f03003f
+			public const int drawer_list_item = 2130903103;
+			
+			// aapt resource value: 0x7f030040
+			public const int drawer_list_item_checkable = 2130903104;
+			
+			// aapt resource value: 0x7f030041
+			public const int drawer_list_item_header = 2130903105;
+			
+			// aapt resource value: 0x7f030042
+			public const int ErrorItem = 2130903106;
+			
+			// aapt resource value: 0x7f030043
+			public const int event_item = 2130903107;
+			
+			// aapt resource value: 0x7f030044
+			public const int expandablelist_header = 2130903108;
+			
+			// aapt resource value: 0x7f030045
+			public const int filter_item_list = 2130903109;
+			
+			// aapt resource value: 0x7f030046
+			public const int FlickrFragment = 2130903110;
+			
+			// aapt resource value: 0x7f030047
+			public const int fragment_twitter_feed = 2130903111;
+			
+			// aapt resource value: 0x7f030048
+			public const int FragmentYouTubeList = 2130903112;
+			
+			// aapt resource value: 0x7f030049
+			public const int grid = 2130903113;
+			
+			// aapt resource value: 0x7f03004a
+			public const int HomeActivity = 2130903114;
+			
+			// aapt resource value: 0x7f03004b
+			public const int item_list = 2130903115;
+			
+			// aapt resource value: 0x7f03004c
+			public const int item_list_event = 2130903116;
+			
+			// aapt resource value: 0x7f03004d
+			public const int item_list_event_details = 2130903117;
+			
+			// aapt resource value: 0x7f03004e
+			public const int item_list_load_error = 2130903118;
+			
+			// aapt resource value: 0x7f03004f
+			public const int item_list_loading = 2130903119;
+			
+			// aapt resource value: 0x7f030050
+			public const int list_group_news = 2130903120;
+			
+			// aapt resource value: 0x7f030051
+			public const int list_item_news = 2130903121;
+			
+			// aapt resource value: 0x7f030052
+			public const int list_item_news_error = 2130903122;
+			
+			// aapt resource value: 0x7f030053
+			public const int list_item_news_loading = 2130903123;
+			
+			// aapt resource value: 0x7f030054
+			public const int ListItemHome = 2130903124;
+			
+			// aapt resource value: 0x7f030055
+			public const int LoadErrorMessage = 2130903125;
+			
+			// aapt resource value: 0x7f030056
+			public const int LoadingHeaderLayout = 2130903126;
+			
+			// aapt resource value: 0x7f030057
+			public const int LoadingItem = 2130903127;
+			
+			// aapt resource value: 0x7f030058
+			public const int MultimediaActivity = 2130903128;
+			
+			// aapt resource value: 0x7f030059
+			public const int pager_with_drawer = 2130903129;
+			
+			// aapt resource value: 0x7f03005a
+			public const int row_contact = 2130903130;
+			
+			// aapt resource value: 0x7f03005b
+			public const int row_loaderror = 2130903131;
+			
+			// aapt resource value: 0x7f03005c
+			public const int row_progressbar = 2130903132;
+			
+			// aapt resource value: 0x7f03005d
+			public const int row_timelinestatus = 2130903133;
+			
+			// aapt resource value: 0x7f03005e
+			public const int SimpleListItemInfoImage = 2130903134;
+			
+			// aapt resource value: 0x7f03005f
+			public const int VideoItemLayout = 2130903135;
+			
+			// aapt resource value: 0x7f030060
+			public const int view_group_item_headline = 2130903136;
+			
+			// aapt resource value: 0x7f030061
+			public const int view_startpage_sponsoring = 2130903137;
+			
+			// aapt resource value: 0x7f030062
+			public const int view_text_field_item = 2130903138;
+			
+			// aapt resource value: 0x7f030063
+			public const int view_text_item_headline = 2130903139;
+			
+			// aapt resource value: 0x7f030064
+			public const int view_video_item_loading = 2130903140;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -922,6 +1294,18 @@ namespace BrideDex
 			
 			// aapt resource value: 0x7f0b0003
 			public const int menu_share = 2131427331;
+			
+			// aapt resource value: 0x7f0b0004
+			public const int article_activity = 2131427332;
+			
+			// aapt resource value: 0x7f0b0005
+			public const int event_list = 2131427333;
+			
+			// aapt resource value: 0x7f0b0006
+			public const int news = 2131427334;
+			
+			// aapt resource value: 0x7f0b0007
+			public const int share = 2131427335;
 			
 			static Menu()
 			{
@@ -1104,6 +1488,81 @@ namespace BrideDex
 			// aapt resource value: 0x7f05001d
 			public const int youtube_visits = 2131034141;
 			
+			// aapt resource value: 0x7f050038
+			public const int app_listloaderror = 2131034168;
+			
+			// aapt resource value: 0x7f050039
+			public const int app_listloading = 2131034169;
+			
+			// aapt resource value: 0x7f05003a
+			public const int articles_headline = 2131034170;
+			
+			// aapt resource value: 0x7f05003b
+			public const int category_items = 2131034171;
+			
+			// aapt resource value: 0x7f05003c
+			public const int initialized_close_description = 2131034172;
+			
+			// aapt resource value: 0x7f05003d
+			public const int initialized_open_close_description = 2131034173;
+			
+			// aapt resource value: 0x7f05003e
+			public const int load_error_tab = 2131034174;
+			
+			// aapt resource value: 0x7f05003f
+			public const int multimedia_actionbar_navigation = 2131034175;
+			
+			// aapt resource value: 0x7f050040
+			public const int multimedia_flickr_header = 2131034176;
+			
+			// aapt resource value: 0x7f050041
+			public const int multimedia_youtube_uploads_header = 2131034177;
+			
+			// aapt resource value: 0x7f050042
+			public const int nav_apps = 2131034178;
+			
+			// aapt resource value: 0x7f050043
+			public const int nav_cal = 2131034179;
+			
+			// aapt resource value: 0x7f050044
+			public const int nav_info = 2131034180;
+			
+			// aapt resource value: 0x7f050045
+			public const int nav_media = 2131034181;
+			
+			// aapt resource value: 0x7f050046
+			public const int nav_news = 2131034182;
+			
+			// aapt resource value: 0x7f050047
+			public const int nav_twitter = 2131034183;
+			
+			// aapt resource value: 0x7f050048
+			public const int news_load_error = 2131034184;
+			
+			// aapt resource value: 0x7f050049
+			public const int news_load_error_try_again = 2131034185;
+			
+			// aapt resource value: 0x7f05004a
+			public const int no_data_available = 2131034186;
+			
+			// aapt resource value: 0x7f05004b
+			public const int no_details_for = 2131034187;
+			
+			// aapt resource value: 0x7f05004c
+			public const int playlist_videos = 2131034188;
+			
+			// aapt resource value: 0x7f05004d
+			public const int progress_loading = 2131034189;
+			
+			// aapt resource value: 0x7f05004e
+			public const int searching_for = 2131034190;
+			
+			// aapt resource value: 0x7f05004f
+			public const int share_extra_subject = 2131034191;
+			
+			// aapt resource value: 0x7f050050
+			public const int str_events = 2131034192;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1224,6 +1683,9 @@ namespace BrideDex
 			
 			// aapt resource value: 0x7f0a0005
 			public const int text_small = 2131361797;
+			
+			// aapt resource value: 0x7f0a0024
+			public const int Theme_Talvolio_grey = 2131361828;
 			
 			static Style()
 			{

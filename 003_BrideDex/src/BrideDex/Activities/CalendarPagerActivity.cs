@@ -14,7 +14,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Com.Bravobex.Android.Tracking;
 using CaldaRel.Data;
-using CaldaRel.Data.API;
 using CaldaRel.Data.Models;
 using CaldaRel.Shared;
 using CaldaRel.Shared.Calendar;

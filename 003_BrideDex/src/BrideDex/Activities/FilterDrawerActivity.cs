@@ -100,7 +100,7 @@ namespace BrideDex.Activities
 
 			bool changed = false;
 
-			if (ng.FilterType == CaldaRel.Shared.Navigation.FilterType.ONLY_ONE) {
+			if (ng.FilterType == CaldaRel.Shared.FilterNavigationGroupType.SingleChoice) {
 				var currentSelected = ng.Items.Where (it => it.IsSelected).FirstOrDefault ();
 				if (currentSelected != ni) {
 					changed = true;

@@ -12,10 +12,8 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using BrideDex.CustomRestConnectors;
 using BrideDex.Data;
 using BrideDex.Fragments;
-using BrideDex.Tools;
 
 namespace BrideDex.Activities
 {

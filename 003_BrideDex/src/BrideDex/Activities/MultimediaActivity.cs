@@ -278,7 +278,7 @@ namespace BrideDex.Activities
 
 				switch (order [position]) {
 				case FRAGMENT_YOUTUBE:
-					fragment = new YouTubeFragment ();
+					fragment = new YouTubeListFragment ();
 					break;
 				case FRAGMENT_FLICKR:
 					fragment = new FlickrFragment ();

@@ -61,7 +61,7 @@ namespace BrideDex.Activities
                 "not-categorized", "not-categorized"));
 
 
-            lang = Constants.DeviceLanguage;
+            lang = CaldaRel.Shared.Settings.Constants.DeviceLanguage;
 
             SetContentView(Resource.Layout.ActivityPhoneNews);
 

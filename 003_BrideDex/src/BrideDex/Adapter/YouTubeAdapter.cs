@@ -9,7 +9,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Webkit;
-using BrideDex.Util;
 using Android.Text;
 using Android.Graphics.Drawables;
 using BrideDex.Data;

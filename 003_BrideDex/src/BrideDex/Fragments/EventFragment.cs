@@ -15,7 +15,6 @@ using CaldaRel.Data.Models;
 
 using BrideDex.Activities;
 using BrideDex.Fragments;
-using BrideDex.Lib;
 using UrlImageViewHelper;
 
 namespace BrideDex.Fragments {

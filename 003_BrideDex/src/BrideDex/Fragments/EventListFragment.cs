@@ -20,9 +20,7 @@ using CaldaRel.Shared.Calendar;
 
 using BrideDex.Activities;
 using BrideDex.Data;
-using BrideDex.Data.Api;
 using BrideDex.Fragments;
-using BrideDex.Lib;
 
 using UrlImageViewHelper;
 

@@ -14,7 +14,6 @@ using Android.Webkit;
 using Android.Graphics;
 using Android.Text;
 using Com.Bravobex.Android.Tracking;
-using Java.Util;
 
 using CaldaRel.Shared;
 using CaldaRel.Data.Models;

@@ -1,5 +1,6 @@
-// Stand-in for Android's android.content.pm.PackageManager: knows the one installed package, the
-// app, from its manifest {Context.AppDirectory}/Properties/AndroidManifest.xml.
+// Stand-in for Android's android.content.pm.PackageManager: knows the installed packages, the
+// app, from its manifest {Context.AppDirectory}/Properties/AndroidManifest.xml, and the system
+// ("android", the device's share target).
 using System;
 using System.IO;
 using System.Xml.Linq;
@@ -34,6 +35,8 @@ namespace Android.Content.PM
 
 		public virtual ApplicationInfo GetApplicationInfo (string packageName, int flags)
 		{
+			if (packageName == "android")
+				return new ApplicationInfo { PackageName = packageName, Label = "Android System" };
 			var application = PackageManifest (packageName).Element ("application");
 			return new ApplicationInfo {
 				PackageName = packageName,

@@ -1,9 +1,9 @@
 // `start DATAFOLDER [PORT]`: does Android's part for the app and no more. Starts the stub servers on
 // the data folder (port 8790 unless given: the demo database names its feeds and images there),
-// points the app's settings at them, gives the app {temp}/bridedex-home as its own files folder
-// (HOME: database, shared preferences; kept from run to run), starts the app on the stand-in device
-// and reads device commands from standard input, one a line, printing the app's log, toasts,
-// tracking hits and outgoing intents as they come and the screen after each.
+// points the app's settings and the device's web proxy at them, gives the app {temp}/bridedex-home
+// as its own files folder (HOME: database, shared preferences; kept from run to run), starts the app
+// on the stand-in device and reads device commands from standard input, one a line, printing the
+// app's log, toasts, tracking hits and outgoing intents as they come and the screen after each.
 using System;
 using System.IO;
 using System.Linq;
@@ -32,6 +32,8 @@ namespace Example
 				Constants.DBUpdateWeb = servers.UpdateUrl;
 				Constants.YouTubeWeb = servers.YouTubeUrl;
 				Constants.FlickrWeb = servers.FlickrUrl;
+				// The device's network: addresses off this machine go to the stub servers' proxy.
+				System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy (servers.ProxyUrl, true);
 				Console.WriteLine ("servers at " + servers.BaseUrl + ", app files in " + home);
 				Console.WriteLine (Help);
 				Device.Output = Console.WriteLine;

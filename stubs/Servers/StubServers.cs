@@ -12,6 +12,9 @@
  *   YouTubeUrl http://127.0.0.1:<port>/youtube/v3/             playlistItems, playlists
  *   FlickrUrl  http://127.0.0.1:<port>/flickr/services/rest/   ?method=flickr.photosets.getList|getPhotos
  *   UpdateUrl  http://127.0.0.1:<port>/update/                 UpdateDB.aspx?dbdate=, monitor.db
+ *   ProxyUrl   http://127.0.0.1:<another port>/   the device's web proxy: proxy-form GETs for the Flickr
+ *              image hosts (http://farmN.static.flickr.com/<server>/<file>) answered from
+ *              images/flickr/<server>/<file>; any other address gets 404, so nothing leaves the machine
  *
  * Data folder layout:
  *   feeds/...      RSS feeds (.xml, .rss) and Twitter feeds ({"statuses":[...]}, .json)
@@ -46,6 +49,7 @@ namespace Servers
 	public class StubServers : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener ();
+		readonly TcpListener proxy = new TcpListener (IPAddress.Loopback, 0);
 		readonly string data;
 
 		public string BaseUrl { get; private set; }
@@ -54,6 +58,7 @@ namespace Servers
 		public string YouTubeUrl { get { return BaseUrl + "youtube/v3/"; } }
 		public string FlickrUrl { get { return BaseUrl + "flickr/services/rest/"; } }
 		public string UpdateUrl { get { return BaseUrl + "update/"; } }
+		public string ProxyUrl { get; private set; }
 
 		StubServers (string dataFolder, int port)
 		{
@@ -68,6 +73,10 @@ namespace Servers
 			listener.Prefixes.Add (BaseUrl);
 			listener.Start ();
 			Task.Run (Serve);
+			// HttpListener refuses absolute-form requests for other hosts, so the proxy reads them itself.
+			proxy.Start ();
+			ProxyUrl = "http://127.0.0.1:" + ((IPEndPoint) proxy.LocalEndpoint).Port + "/";
+			Task.Run (ServeProxy);
 		}
 
 		public static StubServers Start (string dataFolder, int port = 0)
@@ -78,6 +87,7 @@ namespace Servers
 		public void Dispose ()
 		{
 			listener.Close ();
+			proxy.Stop ();
 		}
 
 		async Task Serve ()
@@ -136,6 +146,43 @@ namespace Servers
 				Console.WriteLine ("StubServers: " + ex.Message);
 			}
 			response.Close ();
+		}
+
+		async Task ServeProxy ()
+		{
+			while (true) {
+				TcpClient client;
+				try {
+					client = await proxy.AcceptTcpClientAsync ();
+				} catch (Exception) {
+					return;
+				}
+				_ = Task.Run (() => AnswerProxy (client));
+			}
+		}
+
+		void AnswerProxy (TcpClient client)
+		{
+			using (client)
+			using (var stream = client.GetStream ()) {
+				try {
+					var reader = new StreamReader (stream, Encoding.ASCII);
+					var request = (reader.ReadLine () ?? "").Split (' ');
+					while (!string.IsNullOrEmpty (reader.ReadLine ())) { }
+					Uri uri;
+					string file = null;
+					if (request.Length == 3 && request [0] == "GET" && Uri.TryCreate (request [1], UriKind.Absolute, out uri)
+						&& System.Text.RegularExpressions.Regex.IsMatch (uri.Host, @"^farm\d+\.static\.flickr\.com$"))
+						file = Path.Combine (data, "images", "flickr", Uri.UnescapeDataString (uri.AbsolutePath).TrimStart ('/'));
+					var found = file != null && File.Exists (file);
+					var body = found ? File.ReadAllBytes (file) : Encoding.UTF8.GetBytes ("not found");
+					var head = (found ? "HTTP/1.1 200 OK\r\nContent-Type: " + ContentType (file) : "HTTP/1.1 404 Not Found\r\nContent-Type: text/plain")
+						+ "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n";
+					stream.Write (Encoding.ASCII.GetBytes (head));
+					stream.Write (body);
+				} catch (IOException) {
+				}
+			}
 		}
 
 		static string ContentType (string file)

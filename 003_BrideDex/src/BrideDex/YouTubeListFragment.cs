@@ -85,8 +85,6 @@ namespace BrideDex
 		{
 			base.OnViewCreated(view, savedInstanceState);
 
-			UpdateList();
-
 			mListView.Scroll += MListViewOnScroll;
 
 			mListView.ScrollStateChanged += MListViewOnScrollStateChanged;

@@ -516,7 +516,15 @@ namespace Android.Device
 			string text = null;
 			Safe (() => {
 				var drawn = v.Draw ().Drawn;
-				var texts = drawn.Where (d => d.StartsWith ("text ")).Select (d => d.Substring (5, d.LastIndexOf ('"') - 4)).ToList ();
+				// Texts, each run of one colour led by its colour.
+				var texts = new List<string> ();
+				string last = null;
+				foreach (var d in drawn.Where (d => d.StartsWith ("text "))) {
+					var color = d.Substring (d.LastIndexOf (' ') + 1);
+					if (color != last)
+						texts.Add (last = color);
+					texts.Add (d.Substring (5, d.LastIndexOf ('"') - 4));
+				}
 				text = "drew " + string.Join (" ", texts.Count > 0 ? texts : drawn.Select (d => d.Substring (0, d.IndexOf (' ')) + " " + d.Substring (d.LastIndexOf (' ') + 1)));
 			});
 			return text ?? "(draw failed)";

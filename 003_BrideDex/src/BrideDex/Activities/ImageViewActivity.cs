@@ -48,7 +48,7 @@ namespace BrideDex.Activities
                 SetActionBarTitle(Intent.GetStringExtra(TITLE));
             }
 
-            InitViews(Resource.Id.progressBar);
+            InitViews(Resource.String.actionbar_imageview);
         }
 
         protected override void OnResume()

@@ -197,8 +197,6 @@ namespace BrideDex.Activities
 					}
 				}
 			}
-
-			OnPageSelected (0);
 		}
 
 		#endregion

@@ -10,6 +10,10 @@ using System.Text;
 using System.Threading.Tasks;
 using SQLite.Net;
 using SQLite.Net.Platform.XamarinAndroid;
+using Xunit;
+
+// One app on the device at a time: the device's idle wait reads the machine's quiet.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 namespace BrideDexTests
 {

@@ -20,6 +20,7 @@
 //   ScrollToEnd (listIdName)       fling a list to its end
 //   Back ()                        the back key
 //   WaitIdle (timeoutMs)           until the UI queue and the thread pool have been quiet a while
+//                                  and no web request waits for its answer
 //   Screen ()                      the current screen as text
 //   Log, Toasts, Hits, Intents (intents that left the app), Errors; Output is handed each of them
 //   as a line when it happens; Current is the activity on top.
@@ -49,7 +50,7 @@ namespace Android.Device
 		static readonly BlockingCollection<Action> queue = new BlockingCollection<Action> ();
 		static readonly List<Activity> stack = new List<Activity> ();
 		static Thread ui;
-		static int pending;
+		static int pending, requests;
 
 		public static Assembly App { get; private set; }
 		public static Activity Current { get { lock (stack) return stack.LastOrDefault (); } }
@@ -169,7 +170,7 @@ namespace Android.Device
 				var completed = ThreadPool.CompletedWorkItemCount;
 				ThreadPool.GetMaxThreads (out var max, out _);
 				ThreadPool.GetAvailableThreads (out var available, out _);
-				if (Volatile.Read (ref pending) > 0 || ThreadPool.PendingWorkItemCount > 0 || completed != done)
+				if (Volatile.Read (ref pending) > 0 || Volatile.Read (ref requests) > 0 || ThreadPool.PendingWorkItemCount > 0 || completed != done)
 					quiet = calm = now;
 				if (max - available > 0)
 					calm = now;
@@ -184,10 +185,31 @@ namespace Android.Device
 
 		// Activities --------------------------------------------------------------------------------
 
+		// Counts the app's web requests in flight: a request that waits for its answer keeps the app busy.
+		class Requests : System.Diagnostics.Tracing.EventListener
+		{
+			protected override void OnEventSourceCreated (System.Diagnostics.Tracing.EventSource source)
+			{
+				if (source.Name == "System.Net.Http")
+					EnableEvents (source, System.Diagnostics.Tracing.EventLevel.Informational);
+			}
+
+			protected override void OnEventWritten (System.Diagnostics.Tracing.EventWrittenEventArgs e)
+			{
+				if (e.EventName == "RequestStart")
+					Interlocked.Increment (ref requests);
+				else if (e.EventName == "RequestStop")
+					Interlocked.Decrement (ref requests);
+			}
+		}
+
+		static Requests requestCounter;
+
 		public static void Start (Assembly app)
 		{
 			App = app;
 			if (ui == null) {
+				requestCounter = new Requests ();
 				ui = new Thread (Loop) { IsBackground = true, Name = "main" };
 				ui.Start ();
 			}

@@ -41,6 +41,8 @@ namespace BrideDexTests
 			File.Copy (Path.Combine (AppContext.BaseDirectory, "Assets", "monitor.db"), Data ("monitor.db"), true);
 			using (var db = new SQLiteConnection (new SQLitePlatformAndroid (), Data ("monitor.db")))
 				fill (db);
+			// Made a while before the app runs: the update asks with a date in whole seconds.
+			System.IO.File.SetLastWriteTimeUtc (Data ("monitor.db"), DateTime.UtcNow.AddMinutes (-1));
 		}
 
 		public void WriteFile (string relativePath, string text)

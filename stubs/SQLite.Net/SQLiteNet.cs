@@ -80,21 +80,10 @@ namespace SQLite.Net.Async
 
 namespace SQLiteNetExtensions.Attributes
 {
-	/// <summary>A property holding related rows: not a column.</summary>
-	public abstract class RelationshipAttribute : global::SQLite.IgnoreAttribute
-	{
-	}
-
-	/// <summary>The object whose primary key is held in this row's foreign key.</summary>
+	/// <summary>The object whose primary key is held in this row's foreign key (not a column).</summary>
 	[AttributeUsage (AttributeTargets.Property)]
-	public class ManyToOneAttribute : RelationshipAttribute
+	public class ManyToOneAttribute : global::SQLite.IgnoreAttribute
 	{
-		public ManyToOneAttribute (string foreignKey = "")
-		{
-			ForeignKey = foreignKey;
-		}
-
-		public string ForeignKey { get; private set; }
 	}
 
 	/// <summary>This column holds the primary key of a row of the given type.</summary>
@@ -122,11 +111,9 @@ namespace SQLiteNetExtensions.Extensions
 			var element = conn.Get<T> (pk);
 			var props = typeof (T).GetProperties ();
 			foreach (var prop in props) {
-				var manyToOne = prop.GetCustomAttribute<ManyToOneAttribute> ();
-				if (manyToOne == null)
+				if (prop.GetCustomAttribute<ManyToOneAttribute> () == null)
 					continue;
-				var key = props.FirstOrDefault (p => manyToOne.ForeignKey != "" ? p.Name == manyToOne.ForeignKey
-					: p.GetCustomAttribute<ForeignKeyAttribute> ()?.ForeignType == prop.PropertyType);
+				var key = props.FirstOrDefault (p => p.GetCustomAttribute<ForeignKeyAttribute> ()?.ForeignType == prop.PropertyType);
 				var keyValue = key?.GetValue (element);
 				if (keyValue != null)
 					prop.SetValue (element, conn.Find (keyValue, conn.GetMapping (prop.PropertyType)));

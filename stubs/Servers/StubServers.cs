@@ -8,7 +8,7 @@
  *       Constants.DBUpdateWeb = servers.UpdateUrl; Constants.YouTubeWeb = servers.YouTubeUrl;
  *       Constants.FlickrWeb = servers.FlickrUrl; ...  servers.Dispose();
  *   FeedsUrl   http://127.0.0.1:<port>/feeds/                  files of feeds/ as they are
- *   ImagesUrl  http://127.0.0.1:<port>/images/                 files of images/ as they are
+ *              http://127.0.0.1:<port>/images/                 files of images/ as they are
  *   YouTubeUrl http://127.0.0.1:<port>/youtube/v3/             playlistItems, playlists
  *   FlickrUrl  http://127.0.0.1:<port>/flickr/services/rest/   ?method=flickr.photosets.getList|getPhotos
  *   UpdateUrl  http://127.0.0.1:<port>/update/                 UpdateDB.aspx?dbdate=, monitor.db
@@ -54,7 +54,6 @@ namespace Servers
 
 		public string BaseUrl { get; private set; }
 		public string FeedsUrl { get { return BaseUrl + "feeds/"; } }
-		public string ImagesUrl { get { return BaseUrl + "images/"; } }
 		public string YouTubeUrl { get { return BaseUrl + "youtube/v3/"; } }
 		public string FlickrUrl { get { return BaseUrl + "flickr/services/rest/"; } }
 		public string UpdateUrl { get { return BaseUrl + "update/"; } }

@@ -16,7 +16,6 @@ namespace Android.App
 	{
 		Canceled = 0,
 		Ok = -1,
-		FirstUser = 1,
 	}
 
 	[AttributeUsage (AttributeTargets.Class)]
@@ -130,8 +129,6 @@ namespace Android.App
 
 		public void Finish () => Device.Device.Finish (this);
 
-		public void SetResult (Result resultCode) => SetResult (resultCode, null);
-
 		public void SetResult (Result resultCode, Intent data)
 		{
 			ResultCode = resultCode;
@@ -167,7 +164,6 @@ namespace Android.App
 	public enum ActionBarNavigationMode
 	{
 		Standard = 0,
-		List = 1,
 		Tabs = 2,
 	}
 

@@ -66,7 +66,6 @@ namespace Android.Content
 		public Android.Net.Uri Data { get; set; }
 		public string Type { get; private set; }
 		public ComponentName Component { get; set; }
-		public ActivityFlags Flags { get; private set; }
 		public Bundle Extras => extras.Map.Count == 0 ? null : new Bundle (extras);
 
 		public Intent SetType (string type)
@@ -75,11 +74,7 @@ namespace Android.Content
 			return this;
 		}
 
-		public Intent AddFlags (ActivityFlags flags)
-		{
-			Flags |= flags;
-			return this;
-		}
+		public Intent AddFlags (ActivityFlags flags) => this;
 
 		Intent Put (string name, object value)
 		{

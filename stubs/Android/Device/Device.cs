@@ -2,10 +2,10 @@
 // activity back stack, lays out list views after each message, and shows what the screen shows.
 //
 // API (all static; commands run on the UI thread and throw ArgumentException for a view or item
-// that is not on the screen; an exception from the app's own code is a crash: printed, kept in
-// Errors, and the device goes on):
-//   Start (appAssembly)            a fresh device (back stack and lists emptied; may be called
-//                                  again), then the app: the [Application] class (its (IntPtr,
+// that is not on the screen; an exception from the app's own code is a crash: printed, and the
+// device goes on):
+//   Start (appAssembly)            a fresh device (back stack emptied; may be called again),
+//                                  then the app: the [Application] class (its (IntPtr,
 //                                  JniHandleOwnership) constructor, Application.Context, OnCreate),
 //                                  then the activity whose [Activity] says MainLauncher
 //   Click (idName, n = 0)          the n-th visible view with that id (an item view of a list:
@@ -22,10 +22,10 @@
 //   WaitIdle (timeoutMs)           until the UI queue and the thread pool have been quiet a while
 //                                  and no web request waits for its answer
 //   Screen ()                      the current screen as text
-//   Log, Toasts, Hits, Intents (intents that left the app), Errors; Output is handed each of them
-//   as a line when it happens; Current is the activity on top.
+//   Output is handed each log line, toast, tracking hit and intent that left the app as a line
+//   when it happens; Current is the activity on top.
 // Intents naming no activity of the app (view, send, edit, sendto, chooser) leave the app: they are
-// recorded and, when started for a result, answered with Result.Canceled.
+// printed and, when started for a result, answered with Result.Canceled.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -41,7 +41,6 @@ using Android.Support.V4.View;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using Com.Bravobex.Android.Tracking;
 
 namespace Android.Device
 {
@@ -54,30 +53,14 @@ namespace Android.Device
 
 		public static Assembly App { get; private set; }
 		public static Activity Current { get { lock (stack) return stack.LastOrDefault (); } }
-		public static List<string> Log { get; } = new List<string> ();
-		public static List<string> Toasts { get; } = new List<string> ();
-		public static List<string> Hits => Bravobex.Hits;
-		public static List<Intent> Intents { get; } = new List<Intent> ();
-		public static List<Exception> Errors { get; } = new List<Exception> ();
 		public static Action<string> Output { get; set; }
 
-		internal static void Emit (string kind, string text)
-		{
-			lock (Log) {
-				if (kind == "log")
-					Log.Add (text);
-				else if (kind == "toast")
-					Toasts.Add (text);
-			}
-			Output?.Invoke (kind == "log" ? text : kind + ": " + text);
-		}
+		internal static void Emit (string kind, string text) => Output?.Invoke (kind == "log" ? text : kind + ": " + text);
 
 		static void Crash (Exception e)
 		{
 			while (e is TargetInvocationException && e.InnerException != null)
 				e = e.InnerException;
-			lock (Log)
-				Errors.Add (e);
 			Emit ("log", "E/AndroidRuntime: FATAL EXCEPTION: main " + e);
 		}
 
@@ -216,13 +199,6 @@ namespace Android.Device
 			Run (() => {
 				lock (stack)
 					stack.Clear ();
-				lock (Log) {
-					Log.Clear ();
-					Toasts.Clear ();
-					Intents.Clear ();
-					Errors.Clear ();
-					Hits.Clear ();
-				}
 				var type = app.GetTypes ().FirstOrDefault (t => typeof (Application).IsAssignableFrom (t) && t.IsDefined (typeof (ApplicationAttribute)));
 				var application = type == null ? new Application () : (Application) Activator.CreateInstance (type, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 				Application.Context = application;
@@ -260,12 +236,7 @@ namespace Android.Device
 			});
 		}
 
-		internal static void Leave (Intent intent)
-		{
-			lock (Log)
-				Intents.Add (intent);
-			Emit ("intent", intent.ToString ());
-		}
+		internal static void Leave (Intent intent) => Emit ("intent", intent.ToString ());
 
 		static void Launch (Intent intent, Activity caller, int requestCode)
 		{

@@ -16,9 +16,6 @@ namespace Android.Graphics
 			this.argb = argb;
 		}
 
-		public int ToArgb () => argb;
-		public byte A => (byte) (argb >> 24);
-
 		public static Color Black => new Color (unchecked ((int) 0xff000000));
 		public static Color White => new Color (unchecked ((int) 0xffffffff));
 		public static Color LightGray => new Color (unchecked ((int) 0xffd3d3d3));
@@ -38,7 +35,6 @@ namespace Android.Graphics
 		public sealed class Style : Java.Lang.Object
 		{
 			public static readonly Style Fill = new Style ();
-			public static readonly Style Stroke = new Style ();
 		}
 
 		public Paint ()
@@ -52,9 +48,10 @@ namespace Android.Graphics
 		public Color Color { get; set; }
 		public float StrokeWidth { get; set; }
 		public float TextSize { get; set; }
-		internal Style PaintStyle { get; private set; } = Style.Fill;
 
-		public void SetStyle (Style style) => PaintStyle = style;
+		public void SetStyle (Style style)
+		{
+		}
 	}
 
 	public class RectF : Java.Lang.Object
@@ -98,7 +95,6 @@ namespace Android.Graphics
 		public sealed class CompressFormat : Java.Lang.Object
 		{
 			public static readonly CompressFormat Jpeg = new CompressFormat ();
-			public static readonly CompressFormat Png = new CompressFormat ();
 		}
 
 		internal byte [] Bytes;
@@ -144,13 +140,6 @@ namespace Android.Graphics
 				}
 			}
 			return w > 0 && h > 0 ? Bitmap.CreateBitmap (w, h, b) : null;
-		}
-
-		public static Bitmap DecodeStream (Stream stream)
-		{
-			var ms = new MemoryStream ();
-			stream.CopyTo (ms);
-			return DecodeByteArray (ms.ToArray (), 0, (int) ms.Length);
 		}
 
 		public static Bitmap DecodeFile (string pathName) => File.Exists (pathName) ? DecodeByteArray (File.ReadAllBytes (pathName), 0, (int) new FileInfo (pathName).Length) : null;
@@ -209,13 +198,9 @@ namespace Android.Graphics.Drawables
 
 	public class BitmapDrawable : Drawable
 	{
-		public BitmapDrawable (Bitmap bitmap)
+		public BitmapDrawable (Resources res, Bitmap bitmap)
 		{
 			Bitmap = bitmap;
-		}
-
-		public BitmapDrawable (Resources res, Bitmap bitmap) : this (bitmap)
-		{
 		}
 
 		public Bitmap Bitmap { get; }

@@ -15,10 +15,6 @@ namespace Android.Net
 
 		public static Uri Parse (string uriString) => new Uri (uriString ?? throw new ArgumentNullException (nameof (uriString)));
 
-		public string Scheme => uri.Contains (":") ? uri.Substring (0, uri.IndexOf (':')) : null;
-
-		public int DescribeContents () => 0;
-
 		public void WriteToParcel (Parcel dest, ParcelableWriteFlags flags) => dest.WriteStringArray (new [] { uri });
 
 		public override string ToString () => uri;

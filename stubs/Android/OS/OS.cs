@@ -50,19 +50,16 @@ namespace Android.OS
 	public enum ParcelableWriteFlags
 	{
 		None = 0,
-		ReturnValue = 1,
 	}
 
 	public interface IParcelable
 	{
-		int DescribeContents ();
 		void WriteToParcel (Parcel dest, ParcelableWriteFlags flags);
 	}
 
 	public interface IParcelableCreator
 	{
 		Java.Lang.Object CreateFromParcel (Parcel source);
-		Java.Lang.Object [] NewArray (int size);
 	}
 
 	public sealed class Parcel : Java.Lang.Object
@@ -71,8 +68,6 @@ namespace Android.OS
 		int position;
 
 		public static Parcel Obtain () => new Parcel ();
-		public void Recycle () => values.Clear ();
-		public int DataPosition () => position;
 		public void SetDataPosition (int pos) => position = pos;
 
 		public void WriteInt (int val) => values.Add (val);

@@ -314,10 +314,5 @@ namespace Android.Runtime
 		{
 			return (int) Call (jobject, jmethod, parms);
 		}
-
-		public static int CallStaticIntMethod (IntPtr jclass, IntPtr jmethod, params JValue [] parms)
-		{
-			return (int) Call (IntPtr.Zero, jmethod, parms);
-		}
 	}
 }

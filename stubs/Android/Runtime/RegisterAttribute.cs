@@ -14,15 +14,9 @@ namespace Android.Runtime
 
 		public RegisterAttribute (string name, string signature, string connector) : this (name)
 		{
-			Signature = signature;
-			Connector = connector;
 		}
 
 		public string Name { get; }
-
-		public string Signature { get; set; }
-
-		public string Connector { get; set; }
 
 		public bool DoNotGenerateAcw { get; set; }
 	}

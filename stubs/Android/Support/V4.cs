@@ -193,8 +193,6 @@ namespace Android.Support.V4.App
 			this.manager = manager;
 		}
 
-		public FragmentTransaction Add (int containerViewId, Fragment fragment) => Add (containerViewId, fragment, null);
-
 		public FragmentTransaction Add (int containerViewId, Fragment fragment, string tag)
 		{
 			ops.Add (() => manager.Add (fragment, containerViewId, null, tag));
@@ -206,8 +204,6 @@ namespace Android.Support.V4.App
 			ops.Add (() => manager.Add (fragment, container.Id, container, null));
 			return this;
 		}
-
-		public FragmentTransaction Replace (int containerViewId, Fragment fragment) => Replace (containerViewId, fragment, null);
 
 		public FragmentTransaction Replace (int containerViewId, Fragment fragment, string tag)
 		{
@@ -462,10 +458,6 @@ namespace Android.Support.V4.Widget
 
 		readonly HashSet<AView> open = new HashSet<AView> ();
 		IDrawerListener listener;
-
-		public DrawerLayout (Context context) : base (context)
-		{
-		}
 
 		public DrawerLayout (Context context, IAttributeSet attrs) : base (context, attrs)
 		{

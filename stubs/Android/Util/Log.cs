@@ -13,18 +13,14 @@ namespace Android.Util
 			return 0;
 		}
 
-		public static int Verbose (string tag, string msg) => Write ('V', tag, msg);
 		public static int Debug (string tag, string msg) => Write ('D', tag, msg);
 		public static int Debug (string tag, string format, params object [] args) => Write ('D', tag, string.Format (format, args));
 		public static int Info (string tag, string msg) => Write ('I', tag, msg);
-		public static int Info (string tag, string format, params object [] args) => Write ('I', tag, string.Format (format, args));
-		public static int Warn (string tag, string msg) => Write ('W', tag, msg);
 		public static int Error (string tag, string msg) => Write ('E', tag, msg);
 	}
 
 	public interface IAttributeSet
 	{
-		string GetAttributeValue (string namespaceUri, string name);
 	}
 
 	class AttributeSet : IAttributeSet
@@ -36,8 +32,6 @@ namespace Android.Util
 		{
 			this.element = element;
 		}
-
-		public string GetAttributeValue (string namespaceUri, string name) => (string) element.Attribute (XName.Get (name, namespaceUri ?? ""));
 
 		internal string this [string name] => (string) element.Attribute (Android + name);
 	}

@@ -26,10 +26,7 @@ namespace Android.Views
 	[Flags]
 	public enum GravityFlags
 	{
-		Left = 3,
 		Right = 5,
-		Start = 0x800003,
-		End = 0x800005,
 	}
 
 	public enum MeasureSpecMode
@@ -81,10 +78,6 @@ namespace Android.Views
 				Visibility = a ["visibility"] == "gone" ? ViewStates.Gone : a ["visibility"] == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
 				Enabled = a ["enabled"] != "false";
 			}
-		}
-
-		public View (Context context, IAttributeSet attrs, int defStyle) : this (context, attrs)
-		{
 		}
 
 		public View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
@@ -220,8 +213,6 @@ namespace Android.Views
 		}
 
 		public int ChildCount => children.Count;
-
-		public View GetChildAt (int index) => index >= 0 && index < children.Count ? children [index] : null;
 
 		internal override IEnumerable<View> Children => children;
 
@@ -414,7 +405,6 @@ namespace Android.Views
 
 	public enum KeyEventActions
 	{
-		Down = 0,
 		Up = 1,
 	}
 

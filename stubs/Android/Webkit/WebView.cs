@@ -27,10 +27,6 @@ namespace Android.Webkit
 	{
 		WebViewClient client = new WebViewClient ();
 
-		public WebView (Context context) : base (context)
-		{
-		}
-
 		public WebView (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}

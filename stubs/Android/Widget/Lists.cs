@@ -13,8 +13,6 @@ namespace Android.Widget
 	public interface IListAdapter
 	{
 		int Count { get; }
-		Java.Lang.Object GetItem (int position);
-		long GetItemId (int position);
 		View GetView (int position, View convertView, ViewGroup parent);
 		bool IsEnabled (int position);
 	}
@@ -30,7 +28,6 @@ namespace Android.Widget
 		public virtual bool IsEnabled (int position) => true;
 		public virtual int ViewTypeCount => 1;
 		public virtual int GetItemViewType (int position) => 0;
-		public virtual bool HasStableIds => false;
 
 		public virtual void NotifyDataSetChanged () => Changed?.Invoke ();
 	}
@@ -90,22 +87,18 @@ namespace Android.Widget
 	{
 		Idle = 0,
 		TouchScroll = 1,
-		Fling = 2,
 	}
 
 	public abstract class AdapterView : ViewGroup
 	{
 		public class ItemClickEventArgs : EventArgs
 		{
-			public ItemClickEventArgs (AdapterView parent, View view, int position, long id)
+			public ItemClickEventArgs (int position)
 			{
-				(Parent, View, Position, Id) = (parent, view, position, id);
+				Position = position;
 			}
 
-			public AdapterView Parent { get; }
-			public View View { get; }
 			public int Position { get; }
-			public long Id { get; }
 		}
 
 		bool dirty;
@@ -116,9 +109,9 @@ namespace Android.Widget
 
 		public event EventHandler<ItemClickEventArgs> ItemClick;
 
-		public int SelectedItemPosition { get; private set; }
-
-		public void SetSelection (int position) => SelectedItemPosition = position;
+		public void SetSelection (int position)
+		{
+		}
 
 		// The data changed: the item views are built again at the next layout.
 		internal void RequestLayout () => dirty = true;
@@ -154,7 +147,7 @@ namespace Android.Widget
 			}
 		}
 
-		internal void RaiseItemClick (int position, View view, long id) => ItemClick?.Invoke (this, new ItemClickEventArgs (this, view, position, id));
+		internal void RaiseItemClick (int position) => ItemClick?.Invoke (this, new ItemClickEventArgs (position));
 	}
 
 	public abstract class AbsListView : AdapterView
@@ -170,7 +163,6 @@ namespace Android.Widget
 		{
 			public int FirstVisibleItem { get; internal set; }
 			public int VisibleItemCount { get; internal set; }
-			public int TotalItemCount { get; internal set; }
 		}
 
 		public class ScrollStateChangedEventArgs : EventArgs
@@ -210,7 +202,7 @@ namespace Android.Widget
 			RaiseScroll ();
 		}
 
-		internal void RaiseScroll () => Scroll?.Invoke (this, new ScrollEventArgs { FirstVisibleItem = 0, VisibleItemCount = ChildCount, TotalItemCount = ChildCount });
+		internal void RaiseScroll () => Scroll?.Invoke (this, new ScrollEventArgs { FirstVisibleItem = 0, VisibleItemCount = ChildCount });
 
 		// The user flings the list to its end and lets go.
 		internal void ScrollToEnd ()
@@ -225,16 +217,12 @@ namespace Android.Widget
 			if (position < 0 || position >= ChildCount)
 				throw new ArgumentOutOfRangeException (nameof (position), "no item " + position);
 			if (adapter.IsEnabled (position))
-				RaiseItemClick (position, GetChildAt (position), adapter.GetItemId (position));
+				RaiseItemClick (position);
 		}
 	}
 
 	public class ListView : AbsListView
 	{
-		public ListView (Context context) : base (context, null)
-		{
-		}
-
 		public ListView (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}
@@ -252,14 +240,12 @@ namespace Android.Widget
 		public class GroupClickEventArgs : EventArgs
 		{
 			public int GroupPosition { get; internal set; }
-			public bool Handled { get; set; } = true;
 		}
 
 		public class ChildClickEventArgs : EventArgs
 		{
 			public int GroupPosition { get; internal set; }
 			public int ChildPosition { get; internal set; }
-			public bool Handled { get; set; } = true;
 		}
 
 		IExpandableListAdapter adapter;
@@ -327,9 +313,8 @@ namespace Android.Widget
 
 		internal void ClickGroup (int groupPosition)
 		{
-			var e = new GroupClickEventArgs { GroupPosition = groupPosition };
-			GroupClick?.Invoke (this, e);
-			if (GroupClick == null || !e.Handled) {
+			GroupClick?.Invoke (this, new GroupClickEventArgs { GroupPosition = groupPosition });
+			if (GroupClick == null) {
 				if (!CollapseGroup (groupPosition))
 					ExpandGroup (groupPosition);
 			}

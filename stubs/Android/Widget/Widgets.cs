@@ -31,10 +31,6 @@ namespace Android.Widget
 				Typeface = Typeface.DefaultBold;
 		}
 
-		public TextView (Context context, IAttributeSet attrs, int defStyle) : this (context, attrs)
-		{
-		}
-
 		public string Text { get; set; } = "";
 		public string Hint { get; set; }
 		public Typeface Typeface { get; private set; } = Typeface.Default;
@@ -56,10 +52,6 @@ namespace Android.Widget
 
 	public class EditText : TextView
 	{
-		public EditText (Context context) : base (context)
-		{
-		}
-
 		public EditText (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}
@@ -69,10 +61,6 @@ namespace Android.Widget
 
 	public class Button : TextView
 	{
-		public Button (Context context) : base (context)
-		{
-		}
-
 		public Button (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}
@@ -112,8 +100,6 @@ namespace Android.Widget
 
 		public void SetImageResource (int resId) => Drawable = Context.Resources.GetDrawable (resId);
 
-		public void SetImageBitmap (Bitmap bm) => Drawable = new BitmapDrawable (bm);
-
 		public void SetScaleType (ScaleType scaleType)
 		{
 		}
@@ -137,10 +123,6 @@ namespace Android.Widget
 
 	public class ImageButton : ImageView
 	{
-		public ImageButton (Context context) : base (context)
-		{
-		}
-
 		public ImageButton (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}
@@ -148,10 +130,6 @@ namespace Android.Widget
 
 	public class ProgressBar : View
 	{
-		public ProgressBar (Context context) : base (context)
-		{
-		}
-
 		public ProgressBar (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}
@@ -161,7 +139,6 @@ namespace Android.Widget
 
 	public enum Orientation
 	{
-		Horizontal = 0,
 		Vertical = 1,
 	}
 
@@ -185,17 +162,6 @@ namespace Android.Widget
 		}
 	}
 
-	public class RelativeLayout : ViewGroup
-	{
-		public RelativeLayout (Context context) : base (context)
-		{
-		}
-
-		public RelativeLayout (Context context, IAttributeSet attrs) : base (context, attrs)
-		{
-		}
-	}
-
 	public class FrameLayout : ViewGroup
 	{
 		public new class LayoutParams : ViewGroup.LayoutParams
@@ -214,21 +180,9 @@ namespace Android.Widget
 		}
 	}
 
-	public class ScrollView : FrameLayout
-	{
-		public ScrollView (Context context) : base (context)
-		{
-		}
-
-		public ScrollView (Context context, IAttributeSet attrs) : base (context, attrs)
-		{
-		}
-	}
-
 	public enum ToastLength
 	{
 		Short = 0,
-		Long = 1,
 	}
 
 	public class Toast : Java.Lang.Object

@@ -26,7 +26,7 @@ namespace Android.Content.Res
 		static Resources app;
 		public static Resources App => app?.dir == System.IO.Path.Combine (Content.Context.AppDirectory, "Resources") ? app : app = new Resources ();
 
-		static readonly string [] kinds = { "String:string", "Array:array", "Color:color", "Dimension:dimen", "Drawable:drawable", "Layout:layout", "Menu:menu", "Id:id", "Animation:anim", "Style:style", "Attribute:attr", "Boolean:bool", "Integer:integer" };
+		static readonly string [] kinds = { "String:string", "Array:array", "Color:color", "Drawable:drawable", "Layout:layout", "Menu:menu", "Id:id" };
 		static Dictionary<int, (string kind, string name)> names;
 		static Dictionary<(string, string), int> ids;
 
@@ -249,9 +249,7 @@ namespace Android
 
 		public static class Color
 		{
-			public const int Black = 0x0106000c;
 			public const int Transparent = 0x0106000d;
-			public const int White = 0x0106000b;
 		}
 
 		public static class Layout

@@ -1,5 +1,5 @@
 // Stand-in for the java.lang classes the app names besides Object: Thread (Run runs its action on the
-// calling thread, Start on a new one), Math, the exceptions and ICharSequence.
+// calling thread), Math, the exceptions and ICharSequence.
 using System;
 
 namespace Java.Lang
@@ -33,7 +33,6 @@ namespace Java.Lang
 
 		public void Run () => action ();
 
-		public void Start () => new System.Threading.Thread (() => action ()) { IsBackground = true }.Start ();
 	}
 
 	public static class Math

@@ -58,6 +58,7 @@ namespace BrideDexTests
 				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Root,
 			};
 			info.Environment ["TMPDIR"] = Root;
+			info.Environment ["HOME"] = Root;
 			info.Environment ["LANG"] = "en_US.UTF-8";
 			using (var app = Process.Start (info)) {
 				var error = app.StandardError.ReadToEndAsync ();

@@ -34,11 +34,11 @@ namespace BrideDexTests
 				Event ev (int id, string lang, string title, string city, string country, int continent, int competence, string type, DateTime start, DateTime end, string link) => new Event {
 					eventId = id, lang = lang, title = title, city = city, country = country, continentID = continent, competenceID = competence, type = type,
 					startDateString = start.ToString ("yyyy-MM-dd", CultureInfo.InvariantCulture), endDateString = end.ToString ("yyyy-MM-dd", CultureInfo.InvariantCulture), location = "Hall 3", frequency = "annual",
-					organizer = "Mainufer Messe", contactEmail = link == null ? null : "info@" + id + ".example", moreLink = link,
+					organizer = "Mainufer Messe", contactEmail = link == "" ? null : "info@" + id + ".example", moreLink = link,
 				};
 				db.Insert (ev (1, "en", "Silk Road Textiles", "Shanghai", "CHN", 2, 2, "fair", Day (Tue), Day (Tue + 2), "https://silkroad.example/"));
 				db.Insert (ev (2, "en", "Smart Textiles Conference", "Frankfurt", "DEU", 1, 2, "conference", Day (Tue + 1), Day (Tue + 1), "https://smart.example/"));
-				db.Insert (ev (3, "en", "Jazz Night", "Frankfurt", "DEU", 1, 1, "concert", Day (Tue + 14), Day (Tue + 14), null));
+				db.Insert (ev (3, "en", "Jazz Night", "Frankfurt", "DEU", 1, 1, "concert", Day (Tue + 14), Day (Tue + 14), ""));
 				db.Insert (ev (4, "en", "Winter Decor", "Frankfurt", "DEU", 1, 1, "fair", First.AddMonths (1).AddDays (-2), First.AddMonths (1).AddDays (1), "https://decor.example/"));
 				db.Insert (ev (5, "de", "Seidenstraße Textil", "Shanghai", "CHN", 2, 2, "fair", Day (Tue), Day (Tue + 2), "https://silkroad.example/"));
 			});

@@ -1,5 +1,6 @@
-// Stand-in for Android's android.content.Intent, ComponentName and IntentFilter. An intent naming an
-// activity class of the app starts it on the stand-in device; any other one leaves the app.
+// Stand-in for Android's android.content.Intent, ComponentName, IntentFilter and
+// ActivityNotFoundException. An intent naming an activity class of the app starts it on the stand-in
+// device; a view intent whose URI has no scheme finds no activity; any other one leaves the app.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +13,13 @@ namespace Android.Content
 	public enum ActivityFlags
 	{
 		ClearWhenTaskReset = 0x80000,
+	}
+
+	public class ActivityNotFoundException : Java.Lang.RuntimeException
+	{
+		public ActivityNotFoundException (string message) : base (message)
+		{
+		}
 	}
 
 	public class ComponentName : Java.Lang.Object

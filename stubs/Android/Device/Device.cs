@@ -25,7 +25,8 @@
 //   Output is handed each log line, toast, tracking hit and intent that left the app as a line
 //   when it happens; Current is the activity on top.
 // Intents naming no activity of the app (view, send, edit, sendto, chooser) leave the app: they are
-// printed and, when started for a result, answered with Result.Canceled.
+// printed and, when started for a result, answered with Result.Canceled; a view intent whose URI
+// has no scheme finds no activity (ActivityNotFoundException).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -217,6 +218,9 @@ namespace Android.Device
 				Post (() => Launch (intent, caller, requestCode));
 				return;
 			}
+			// As Android's resolver: no app views a URI without a scheme (empty or relative).
+			if (intent.Action == Intent.ActionView && intent.Data != null && !System.Text.RegularExpressions.Regex.IsMatch (intent.Data.ToString (), "^[^:/?#]+:"))
+				throw new ActivityNotFoundException ("No Activity found to handle Intent { act=" + intent.Action + " dat=" + intent.Data + " }");
 			Leave (intent);
 			if (caller == null)
 				return;

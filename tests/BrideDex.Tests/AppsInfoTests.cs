@@ -36,7 +36,7 @@ namespace BrideDexTests
 					db.Insert (new Infoview { lang = "de", info_title = "Über uns", info_text = "Messen", appinfo_title = "Über die App", appinfo_text = "Alles", appinfo_version = "Version 2.0" });
 					db.Insert (new Infoview { lang = "en", info_title = "About us", info_text = "Fairs", appinfo_title = "About the app", appinfo_text = "All", appinfo_version = "Version 2.0" });
 					db.Insert (new Imprint { lang = "de", title = "Impressum", description = "Messe GmbH", disclaimer_title = "Haftung", disclaimer = "Ohne Gewähr" });
-					db.Insert (new Imprint { lang = "en", title = "Imprint", description = "Fair Ltd", disclaimer_title = "Disclaimer", disclaimer = "No guarantee" });
+					db.Insert (new Imprint { lang = "en", title = "Imprint", description = "Fair Ltd, mail@fair.example", disclaimer_title = "Disclaimer", disclaimer = "No guarantee" });
 					db.Insert (new Contact { lang = "de", headline = "Presse", name = "Anna Berger", mail = "presse@tradefair.example", phone = "+49 69 1" });
 					db.Insert (new Contact { lang = "en", headline = "Press", name = "Anna Berger", mail = "presse@tradefair.example", phone = "+49 69 1" });
 				});
@@ -46,7 +46,7 @@ namespace BrideDexTests
 
 				Assert.DoesNotContain ("FATAL EXCEPTION", output);
 				Assert.Matches (@"tabs: \*Info \| Imprint \| Contact\s+mViewPager page 1/3\s+t_info_title: ""About us""\s+t_info_text: ""Fairs""\s+t_appinfo_title: ""About the app""\s+t_appinfo_text: ""All""\s+t_appinfo_version: ""Version 2.0""", output);
-				Assert.Matches (@"tabs: Info \| \*Imprint \| Contact\s+mViewPager page 2/3\s+t_title: ""Imprint""\s+t_description: ""Fair Ltd""\s+t_disclaimer_title: ""Disclaimer""\s+t_disclaimer_text: ""No guarantee""", output);
+				Assert.Matches (@"tabs: Info \| \*Imprint \| Contact\s+mViewPager page 2/3\s+t_title: ""Imprint""\s+t_description: ""Fair Ltd, mail@fair.example""\s+t_disclaimer_title: ""Disclaimer""\s+t_disclaimer_text: ""No guarantee""", output);
 				Assert.Matches (@"tabs: Info \| Imprint \| \*Contact\s+mViewPager page 3/3\s+list \(1 items\)\s+\[0\]\s+t_headline: ""Press""\s+t_title: ""Anna Berger""\s+t_phone: ""\+49 69 1""\s+t_mail: ""presse@tradefair.example""", output);
 				Assert.DoesNotContain ("Presse", output);
 				Assert.DoesNotContain ("Über", output);
@@ -55,6 +55,9 @@ namespace BrideDexTests
 					"hit: action app.de.caldarel.info_kontakt.kontakt ID_Button_Telefon {ck11=Anna Berger, cb5=kontaktaufnahme_email}",
 					"hit: action app.de.caldarel.info_kontakt.kontakt ID_Button_Email {ck12=presse@tradefair.example, cb5=kontaktaufnahme_email}",
 				}, Regex.Matches (output, @"hit: action [^(]*").Select (m => m.Value.TrimEnd ()));
+				// The text views link their mail address or phone number (autoLink).
+				Assert.Equal (new [] { "intent: view mailto:mail@fair.example", "intent: view tel:+49691", "intent: view mailto:presse@tradefair.example" },
+					Regex.Matches (output, "intent: .*").Select (m => m.Value.TrimEnd ()));
 				Assert.Matches (@"^[^=]*== InfoActivity == \[up\]\s+action bar: mAction_bar: ""Info""\s+tabs: \*Info \| Imprint \| Contact\s+mViewPager page 1/3\s+t_info_title: ""About us""", output.Substring (output.IndexOf ("> tab 0")));
 				Assert.Equal (new [] { "InfoActivity", "HomeActivity" }, Regex.Matches (output, @"activity: (\w+)").Select (m => m.Groups [1].Value).Skip (2));
 			}

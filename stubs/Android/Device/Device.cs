@@ -9,7 +9,7 @@
 //                                  JniHandleOwnership) constructor, Application.Context, OnCreate),
 //                                  then the activity whose [Activity] says MainLauncher
 //   Click (idName, n = 0)          the n-th visible view with that id (an item view of a list:
-//                                  that list item)
+//                                  that list item; a text view with autoLink: then its link)
 //   ClickItem (listIdName, i)      item i of a list or grid (of an expandable list: row i)
 //   ClickGroup (listIdName, g)     group g of an expandable list; ClickChild (listIdName, g, c)
 //   Menu (idNameOrTitle)           an options menu item ("home": the action bar's up button)
@@ -364,7 +364,10 @@ namespace Android.Device
 			if (!v.HasClickHandler && v.Parent is AbsListView list)
 				Safe (() => list.ClickItem (list.children.IndexOf (v)));
 			else
-				Safe (() => v.PerformClick ());
+				Safe (() => {
+					v.PerformClick ();
+					(v as TextView)?.OpenLink ();
+				});
 		});
 
 		public static void ClickItem (string listIdName, int position) => Run (() => {

@@ -1,6 +1,8 @@
 // Stand-in for Android's android.widget views: they keep their state (text, typeface, image) for
-// the app and the stand-in device; layouts hold their children; Toast shows on the device.
+// the app and the stand-in device; layouts hold their children; Toast shows on the device. A text
+// view with android:autoLink opens the first mail address or phone number of its text on a tap.
 using System;
+using System.Text.RegularExpressions;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -29,7 +31,10 @@ namespace Android.Widget
 			Hint = context.Resources.Resolve (Attributes ["hint"]);
 			if (Attributes ["textStyle"]?.Contains ("bold") == true)
 				Typeface = Typeface.DefaultBold;
+			AutoLink = Attributes ["autoLink"];
 		}
+
+		internal string AutoLink { get; }
 
 		public string Text { get; set; } = "";
 		public string Hint { get; set; }
@@ -46,6 +51,19 @@ namespace Android.Widget
 		public void SetText (int resid) => Text = Context.Resources.GetString (resid);
 
 		public void SetTypeface (Typeface tf, TypefaceStyle style) => Typeface = Typeface.Create (tf, style);
+
+		// A tap on the text's first link of the autoLink kinds, written as Linkify writes it.
+		internal void OpenLink ()
+		{
+			if (AutoLink == null)
+				return;
+			var mail = Regex.Match (AutoLink.Contains ("email") ? Text : "", @"[a-zA-Z0-9+._%\-]{1,256}@[a-zA-Z0-9][a-zA-Z0-9\-]{0,64}(\.[a-zA-Z0-9][a-zA-Z0-9\-]{0,25})+");
+			var phone = Regex.Match (AutoLink.Contains ("phone") ? Text : "", @"(\+[0-9]+[\- .]*)?(\([0-9]+\)[\- .]*)?([0-9][0-9\- .]+[0-9])");
+			if (!mail.Success && !phone.Success)
+				return;
+			var link = mail.Success && (!phone.Success || mail.Index < phone.Index) ? "mailto:" + mail.Value : "tel:" + Regex.Replace (phone.Value, "[^+0-9]", "");
+			Context.StartActivity (new Intent (Intent.ActionView, Android.Net.Uri.Parse (link)));
+		}
 
 		internal override string Describe () => "\"" + Text.Replace ("\n", "\\n") + "\"" + (Typeface.IsBold ? " (bold)" : "");
 	}

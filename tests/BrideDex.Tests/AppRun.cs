@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using SQLite.Net;
 using SQLite.Net.Platform.XamarinAndroid;
@@ -51,8 +52,9 @@ namespace BrideDexTests
 			System.IO.File.WriteAllText (Data (relativePath), text);
 		}
 
-		/// <summary>Starts the app, waits until its update check has ended, runs the commands and gives all it printed.</summary>
-		public string Run (params string [] commands)
+		/// <summary>Starts the app, waits until its update check has ended, runs the commands and gives all it printed.
+		/// A step that is an Action runs once the app has done the commands before it (a "wait" is put in for that).</summary>
+		public string Run (params object [] commands)
 		{
 			var info = new ProcessStartInfo ("dotnet", $"\"{Path.Combine (AppContext.BaseDirectory, "Example.dll")}\" start \"{Data ("")}\" {Port}") {
 				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Root,
@@ -72,8 +74,20 @@ namespace BrideDexTests
 				};
 				app.BeginOutputReadLine ();
 				updated.Task.Wait (TimeSpan.FromSeconds (60));
-				foreach (var command in commands)
+				int waits = 0;
+				foreach (var command in commands) {
+					if (command is Action step) {
+						app.StandardInput.WriteLine ("wait");
+						waits++;
+						for (int ms = 0; ms < 60000 && Regex.Matches (Printed (output), "^> wait", RegexOptions.Multiline).Count < waits; ms += 50)
+							System.Threading.Thread.Sleep (50);
+						step ();
+						continue;
+					}
+					if ((string) command == "wait")
+						waits++;
 					app.StandardInput.WriteLine (command);
+				}
 				app.StandardInput.WriteLine ("quit");
 				if (!app.WaitForExit (120000))
 					app.Kill (true);
@@ -81,6 +95,12 @@ namespace BrideDexTests
 				lock (output)
 					return output + error.Result;
 			}
+		}
+
+		static string Printed (StringBuilder output)
+		{
+			lock (output)
+				return output.ToString ();
 		}
 
 		public void Dispose ()

@@ -52,7 +52,7 @@ namespace BrideDexTests
 				Assert.DoesNotContain ("Über", output);
 				Assert.Equal (new [] {
 					"hit: action app.de.caldarel.info_kontakt.impressum ID_Button_Email {ck12=info@tradefair.example, cb5=kontaktaufnahme_email}",
-					"hit: action app.de.caldarel.info_kontakt.kontakt ID_Button_Telefon {ck11=Anna Berger, cb5=kontaktaufnahme_email}",
+					"hit: action app.de.caldarel.info_kontakt.kontakt ID_Button_Telefon {ck11=Anna Berger, cb5=kontaktaufnahme_telefon}",
 					"hit: action app.de.caldarel.info_kontakt.kontakt ID_Button_Email {ck12=presse@tradefair.example, cb5=kontaktaufnahme_email}",
 				}, Regex.Matches (output, @"hit: action [^(]*").Select (m => m.Value.TrimEnd ()));
 				// The text views link their mail address or phone number (autoLink).

@@ -97,6 +97,21 @@ namespace BrideDexTests
 			}
 		}
 
+		// A month whose events cannot be read stays empty, and the app goes on.
+		[Fact]
+		public void AMonthThatCannotBeLoadedLeavesTheAppRunning ()
+		{
+			using (var run = new AppRun ()) {
+				run.Database (db => db.Insert (new Event { eventId = 1, lang = "en", title = "Fair", city = "Frankfurt", country = "DEU", type = "fair", startDateString = "18.12.2026" }));
+
+				var output = run.Run ("item list 3", "back");
+
+				Assert.DoesNotContain ("Unhandled exception", output);
+				Assert.Contains ("E/MonthFragment: getEventsForMonthAsync System.FormatException", output);
+				Assert.Contains ("activity: HomeActivity", Screens (output) [2]);
+			}
+		}
+
 		// The filter drawers: a choice narrows the other groups to what is still reachable, redraws the
 		// month with only the matching events, and a second tap takes it back.
 		[Fact]

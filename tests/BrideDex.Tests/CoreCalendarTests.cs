@@ -62,7 +62,8 @@ namespace BrideDexTests
 
 			var filter = filters.Refresh (adapter, filters.FilterGroups [3]);
 
-			Assert.Equal (new[] { "Boston", "Frankfurt" }, filter.Cities);
+			// Boston drops out of the returned filter with its check.
+			Assert.Equal (new[] { "Frankfurt" }, filter.Cities);
 			Assert.Equal (new[] { "Frankfurt" }, filters.FilterGroups [4].Items.Select (c => c.Value));
 			Assert.False (boston.IsSelected);
 			Assert.Equal (new[] { "DEU", "USA" }, filters.FilterGroups [3].Items.Select (c => c.Value).OrderBy (v => v));

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -55,14 +56,17 @@ namespace BrideDexTests
 		}
 
 		[Fact]
-		public void ScrollingToTheEndLoadsTheNextPageUntilTheServerGivesNoToken ()
+		public void ScrollingToTheEndLoadsTheNextPageUntilTheServerGivesNoTokenAndAgainAfterAFailedPage ()
 		{
 			using (var run = new AppRun ()) {
 				Uploads (run, 23);
-				var output = run.Run ("item list 2", "scroll list", "scroll list", "scroll list", "scroll list");
+				var uploads = run.Data ("youtube/playlistItems/YOUR_UPLOADS_PLAYLIST_ID.json");
+				Action hide = () => File.Move (uploads, uploads + ".off"), restore = () => File.Move (uploads + ".off", uploads);
+				var output = run.Run ("item list 2", "scroll list", hide, "scroll list", restore, "scroll list", "scroll list");
 
 				Assert.DoesNotContain ("FATAL EXCEPTION", output);
-				Assert.Equal (new [] { 10, 20, 23, 23, 23 }, ListSizes (output).Skip (1));
+				// The third page fails once (a hide or restore adds a screen); the next scroll loads it.
+				Assert.Equal (new [] { 10, 20, 20, 20, 20, 23, 23 }, ListSizes (output).Skip (1));
 				var last = output.Split ("\n> ").Last ();
 				var titles = Regex.Matches (last, @"text1: ""Video (\d+)""").Select (m => int.Parse (m.Groups [1].Value));
 				Assert.Equal (Enumerable.Range (0, 23), titles);
@@ -95,11 +99,27 @@ namespace BrideDexTests
 				Assert.Matches (@"mViewPager page 3/3\s+image: \[bitmap 64x40\]", screens [5]);
 
 				Assert.Contains ("hit: action app.de.caldarel.flickr.detail.Photo 4 ID_Button_BildVersenden {ck9=Photo 4}", screens [6]);
-				Assert.Contains ("intent: chooser intent=(send type=image/jpeg stream=file:///sdcard/image.jpg)", screens [6]);
+				Assert.Contains ($"intent: chooser intent=(send type=image/jpeg stream=file://{run.Root}/bridedex-home/sdcard/image.jpg)", screens [6]);
 				Assert.Equal (Jpeg (64, 40), File.ReadAllBytes (Path.Combine (run.Root, "bridedex-home", "sdcard", "image.jpg")));
 
 				Assert.Matches (@"activity: GridActivity[\s\S]*actionbar_title: ""Hall B""", screens [7]);
 				Assert.Matches (@"activity: MultimediaActivity[\s\S]*tabs: YouTube \| \*Flickr\s+mViewPager page 2/2\s+list \(2 items\)", screens [8]);
+			}
+		}
+
+		[Fact]
+		public void FlickrSetsThatCannotBeLoadedShowTheErrorRowWhichTriesAgain ()
+		{
+			using (var run = new AppRun ()) {
+				// A set file the server cannot read: it answers the set list with an error.
+				run.WriteFile ("flickr/YOUR_FLICKR_USER_ID/1.json", "{");
+				var output = run.Run ("item list 2", "tab 1", (Action) (() => run.WriteFile ("flickr/YOUR_FLICKR_USER_ID/1.json",
+					"{\"title\": \"Hall A\", \"description\": \"The first hall.\", \"photo\": []}")), "item list 0");
+
+				Assert.DoesNotContain ("Unhandled exception", output);
+				var screens = output.Split ("\n> ");
+				Assert.Matches (@"list \(1 items\)\s+\[0\]\s+message: ""Loading failed. Tap to try again.""", screens [2]);
+				Assert.Matches (@"text1: ""Hall A""\s+text2: ""Photos: 0""", screens [4]);
 			}
 		}
 	}

@@ -58,10 +58,10 @@ namespace BrideDexTests
 				Assert.DoesNotContain ("ck7=Company", output);
 				// The pager opens at the tapped article on its detail page; share and open give the web link.
 				Assert.Contains ("activity: ArticlesActivity", steps [8]);
-				Assert.Matches (@"title ""Fairs""[\s\S]*mViewPager page 2/2\s+mobile_website: web \S+newsdetail.aspx\?Link=https://example.org/record", steps [8]);
+				Assert.Matches (@"title ""Fairs""[\s\S]*mViewPager page 2/2\s+mobile_website: web \S+newsdetail.aspx\?Link=https%3A%2F%2Fexample.org%2Frecord", steps [8]);
 				Assert.Contains ("hit: action app.de.caldarel.aktuelle_meldungen ID_Button_Share {ck9=https://example.org/record, cb5=link_versendet_Android System}", steps [9]);
 				Assert.Contains ("intent: send https://example.org/record type=text/plain", steps [9]);
-				Assert.Matches (@"mViewPager page 1/2\s+mobile_website: web \S+Link=https://example.org/tickets", steps [10]);
+				Assert.Matches (@"mViewPager page 1/2\s+mobile_website: web \S+Link=https%3A%2F%2Fexample.org%2Ftickets", steps [10]);
 				Assert.Contains ("intent: view https://example.org/tickets", steps [11]);
 				Assert.Contains ("activity: NewsActivity", steps [12]);
 				// The choice is kept when News opens again, and after a new start.
@@ -87,6 +87,18 @@ namespace BrideDexTests
 				// With a second channel checked, the first can be unchecked.
 				Assert.Matches (@"\[0\.0\]\s+text1: ""Fairs""\s+\[0\.1\]\s+text1: ""Press""\s+checkbox:", steps [4]);
 				Assert.Matches (@"container\s+expandablelist \(\d+ items\)\s+\[0\] text1: ""Press""", steps [4]);
+			}
+		}
+
+		[Fact]
+		public void ChannelsThatCannotBeReadAreToldInAToast ()
+		{
+			using (var run = new AppRun ()) {
+				run.Database (db => db.Execute ("DROP TABLE FeedGroup"));
+
+				var steps = Steps (run.Run ("item list 0", "wait"));
+
+				Assert.Contains ("toast: Fehler: no such table: FeedGroup", steps [0] + steps [1]);
 			}
 		}
 

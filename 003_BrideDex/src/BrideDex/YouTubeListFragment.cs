@@ -134,11 +134,15 @@ namespace BrideDex
 			case TYPE_VIDEO:
 					Android.Util.Log.Info (Tag, "LoadItems GetYoutubeVideos");
 						YouTubeAdapter.LoadUploadsAsync((YouTubePlaylistListResponse obj)=> {
+						if (Activity == null) {
+								return;
+						}
 						// Release Activity-Related objects
 						Activity.RunOnUiThread(()=> {
 							_progressBar.Visibility = ViewStates.Gone;
 							}); // end of progress indicator hide
 						if (obj == null) {
+								_isLoading = false;
 								return;
 						}
 						// Add Items to existing video items
@@ -158,11 +162,15 @@ namespace BrideDex
 			case TYPE_PLAYLISTS_LIST:
 						Android.Util.Log.Info (Tag, "LoadItems GetPlaylistVideos");	
 						YouTubeAdapter.LoadPlaylistsOverviewAsync((YouTubePlaylistOverviewResponse obj) => {
+						if (Activity == null) {
+								return;
+						}
 						// Release Activity-Related objects
 						Activity.RunOnUiThread(()=> {
 							_progressBar.Visibility = ViewStates.Gone;
 							}); // end of progress indicator hide
 						if (obj == null) {
+								_isLoading = false;
 								return;
 						}
 						// Add Items to existing video items
@@ -183,11 +191,15 @@ namespace BrideDex
 				Android.Util.Log.Info("YouTubePlaylistFragment", 
 						"LoadItems " + PlValue.Id);
 						YouTubeAdapter.LoadPlaylistAsync(PlValue.Id, (YouTubePlaylistListResponse playlistItem) => {
+						if (Activity == null) {
+								return;
+						}
 						// Release Activity-Related objects
 						Activity.RunOnUiThread(()=> {
 							_progressBar.Visibility = ViewStates.Gone;
 							}); // end of progress indicator hide
 						if (playlistItem == null) {
+								_isLoading = false;
 								return;
 						}
 						Android.Util.Log.Info("YouTubePlaylistFragment", 

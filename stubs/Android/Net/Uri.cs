@@ -15,6 +15,8 @@ namespace Android.Net
 
 		public static Uri Parse (string uriString) => new Uri (uriString ?? throw new ArgumentNullException (nameof (uriString)));
 
+		public static Uri FromFile (Java.IO.File file) => new Uri (new System.Uri (file.AbsolutePath).AbsoluteUri);
+
 		public void WriteToParcel (Parcel dest, ParcelableWriteFlags flags) => dest.WriteStringArray (new [] { uri });
 
 		public override string ToString () => uri;

@@ -90,6 +90,7 @@ namespace Android.Views
 		public int Id { get; set; }
 		public ViewStates Visibility { get; set; }
 		public bool Enabled { get; set; } = true;
+		public Java.Lang.Object Tag { get; set; }
 		public IViewParent Parent { get; internal set; }
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
 		public Drawable Background { get; set; }

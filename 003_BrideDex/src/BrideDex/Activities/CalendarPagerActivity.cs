@@ -128,7 +128,7 @@ namespace BrideDex.Activities
 					InitDrawerAdapter ();
 
 					UpdateViews (true);
-					UpdateDrawerList ();
+					RunOnUiThread (UpdateDrawerList);
 
 					RunOnUiThread(() =>
 						{
@@ -948,6 +948,7 @@ namespace BrideDex.Activities
 						});
 			}, delegate (Exception ex) 
                {
+				RunOnUiThread (() => Toast.MakeText (this, "Fehler: " + ex.Message, ToastLength.Short).Show ());
 			});
 		}
 

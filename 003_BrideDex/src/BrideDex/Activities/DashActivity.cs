@@ -1,6 +1,7 @@
 using Android.App;
 using Android.OS;
 using Android.Util;
+using Android.Widget;
 using SQLite.Net.Platform.XamarinAndroid;
 using System;
 using System.IO;
@@ -36,12 +37,13 @@ namespace BrideDex.Activities
                 {
                     using (var dbAsset = Assets.Open("monitor.db"))
                     {
-                        using (var dbFile = File.Create(CaldaRel.Data.MonitorDB.DatabasePath))
+                        using (var dbFile = File.Create(CaldaRel.Data.MonitorDB.DatabasePath + ".part"))
                         {
 
                             dbAsset.CopyTo(dbFile);
                         }
                     }
+                    File.Move(CaldaRel.Data.MonitorDB.DatabasePath + ".part", CaldaRel.Data.MonitorDB.DatabasePath);
                 }
             }).ContinueWith((arg) =>
             {
@@ -57,6 +59,8 @@ namespace BrideDex.Activities
                         UpdateService.Start(CaldaRel.Data.MonitorDB.DatabasePath);
                     }, ()=> {
                     });
+                else
+                    RunOnUiThread(() => Toast.MakeText(this, "Fehler: " + arg.Exception.InnerException.Message, ToastLength.Short).Show());
             });
 
         }

@@ -147,10 +147,10 @@ namespace BrideDex.Activities
                             {
                                 sd.CreateNewFile();
                                 Java.IO.FileOutputStream fo = new Java.IO.FileOutputStream(sd);
-                                fo.Write(stream.ToArray());
+                                try { fo.Write(stream.ToArray()); } finally { fo.Close(); }
                             }
-                            catch (Java.IO.IOException) { }
-                            Android.Net.Uri uri = Android.Net.Uri.Parse("file:///sdcard/image.jpg");
+                            catch (Java.IO.IOException) { return true; }
+                            Android.Net.Uri uri = Android.Net.Uri.FromFile(sd);
                             intent.PutExtra(Intent.ExtraStream, uri);
                             StartActivity(Intent.CreateChooser(intent, "Share image using"));
                         }

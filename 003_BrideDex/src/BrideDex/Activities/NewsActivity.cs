@@ -141,7 +141,7 @@ namespace BrideDex.Activities
                     }
 				}, 
 					(System.Exception ex) => {
-						Toast.MakeText(this, "Fehler: " + ex.Message, ToastLength.Short);
+						RunOnUiThread(() => Toast.MakeText(this, "Fehler: " + ex.Message, ToastLength.Short).Show());
 					});
 			} else {
 				UpdateContent ();
@@ -150,7 +150,7 @@ namespace BrideDex.Activities
 		}
 
 		public void OnFeedGroupItemClick ( string title, List<IParcelable> articles, int selectedPosition ) {
-			Log.Info ("NewsActivity", "OnFeedGroupItemClick: "+selectedPosition + " of articles.Count: " + articles.Count);
+			Log.Info ("NewsActivity", "OnFeedGroupItemClick: "+selectedPosition + " of articles.Count: " + articles?.Count);
 			if (articles != null) {
                 Log.Info("NewsActivity", "OnFeedGroupItemClick: item: " + title);
 

@@ -109,7 +109,7 @@ namespace BrideDex.Activities
 			base.OnTabClick (tab);
 			CloseDrawers();
 		}
-		public virtual void OnTabReselected (Android.App.ActionBar.Tab tab)
+		public override void OnTabReselected (Android.App.ActionBar.Tab tab)
 		{
 			base.OnTabReselected (tab);
 			CloseDrawers();

@@ -33,11 +33,11 @@ namespace BrideDex.Adapter{
             var item = dictGroups[lstGroupID[groupPosition]][childPosition];
 
 
-            if (convertView == null && item.ContainsKey(ItemValue.KEY_TYPE))
+            if (convertView == null)
             {
-                if (ItemValue.TYPE_LOADING.Equals(item[ItemValue.KEY_TYPE]))
+                if (item.ContainsKey(ItemValue.KEY_TYPE) && ItemValue.TYPE_LOADING.Equals(item[ItemValue.KEY_TYPE]))
                     convertView = inflater.Inflate(Resource.Layout.view_video_item_loading, null);
-                else if(ItemValue.TYPE_LOAD_ERROR.Equals(item[ItemValue.KEY_TYPE]))
+                else if(item.ContainsKey(ItemValue.KEY_TYPE) && ItemValue.TYPE_LOAD_ERROR.Equals(item[ItemValue.KEY_TYPE]))
                     convertView = inflater.Inflate(Resource.Layout.view_startpage_sponsoring, null);
                 else
                     convertView = inflater.Inflate(Resource.Layout.activity_news_listitem_video, null);

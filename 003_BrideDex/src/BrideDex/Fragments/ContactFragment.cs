@@ -76,6 +76,7 @@ namespace BrideDex.Fragments
 				}
 
 				var item = GetItem (position) as ItemValue;
+				view.Tag = item;
 
 				Log.Info ("ContactAdapter", "GetView: " + item[ItemValue.KEY_HEADLINE]);
 
@@ -93,23 +94,25 @@ namespace BrideDex.Fragments
 				if(tPhone != null){
 					tPhone.Text = item[ItemValue.KEY_PHONE];
 
+					if (convertView == null)
 					tPhone.Click += (object sender, EventArgs args) => {
 						var action = "app.de.caldarel.info_kontakt.kontakt";
 						var acType = "ID_Button_Telefon";
 						var customData = new System.Collections.Generic.Dictionary<string,string>();
-						customData.Add("ck11", item [ItemValue.KEY_NAME]);
-						customData.Add("cb5", "kontaktaufnahme_email");
+						customData.Add("ck11", ((ItemValue)view.Tag) [ItemValue.KEY_NAME]);
+						customData.Add("cb5", "kontaktaufnahme_telefon");
 						Com.Bravobex.Android.Tracking.Bravobex.TrackAction(action, acType, customData);
 					};
 				}
 				if (tMail != null) {
 					tMail.Text = item[ItemValue.KEY_MAIL];
 
+					if (convertView == null)
 					tMail.Click += (object sender, EventArgs args) => {
 						var action = "app.de.caldarel.info_kontakt.kontakt";
 						var acType = "ID_Button_Email";
 						var customData = new System.Collections.Generic.Dictionary<string,string>();
-						customData.Add("ck12", item [ItemValue.KEY_MAIL]);
+						customData.Add("ck12", ((ItemValue)view.Tag) [ItemValue.KEY_MAIL]);
 						customData.Add("cb5", "kontaktaufnahme_email");
 						Com.Bravobex.Android.Tracking.Bravobex.TrackAction(action, acType, customData);
 					};

@@ -87,6 +87,7 @@ namespace BrideDex.Fragments {
 				EventLoaded (ev);
 			
 			}, ex => {
+				EventLoaded (null);
 			});
 		
 		}

@@ -259,7 +259,8 @@ namespace BrideDex.Fragments {
 				try {	
 					if (position < ListData.Count) {
 						var item = (ItemValue)ListData [position];
-						if (view == null) {
+						// A selected row gets a view of its own on each bind: the handlers below go on it once.
+						if (view == null || GetItemViewType (position) == 1) {
 							if (item [ItemValue.KEY_TYPE].Equals (ItemValue.TYPE_LOADING)) {
 								view = Inflater.Inflate (Resource.Layout.item_list_loading, null);
 							} else if (item [ItemValue.KEY_TYPE].Equals (ItemValue.TYPE_LOAD_ERROR)) {

@@ -170,8 +170,17 @@ namespace BrideDex.Fragments
 			new Thread (new ThreadStart (() => {
 
 				FlickrAdapter.GetPhotosetsAsync((response) => {
+					if (Activity == null) {
+						isLoading = false;
+						return;
+					}
 
 					var r = response.Data;
+					if (r == null || r.photosets == null) {
+						isLoading = false;
+						UpdateList(true);
+						return;
+					}
 
 					Log.Info(Tag, "LoadData GetPhotosetsAsync: "+ r.photosets.photoset.Count);
 
@@ -181,6 +190,8 @@ namespace BrideDex.Fragments
 
 						FlickrAdapter.GetPhotos(p.id, (obj) => {
 							var o = obj.Data;
+							if (o == null || o.photoset == null)
+								return;
 							pSet.Title = o.photoset.title;
 							foreach(Photo ph in o.photoset.photo) {
 								pSet.Photos.Add(ph);

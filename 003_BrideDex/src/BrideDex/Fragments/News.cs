@@ -189,11 +189,15 @@ namespace BrideDex.Fragments
 		{
 			feedgroup.DidFailLoadingItems -= HandleDidFailLoadingItems;
 			Log.Info (Tag, "HandleDidFailLoadingItems " + ex);
+			if (Activity == null)
+				return;
 			UpdateList ((this.Activity as NewsActivity).ActiveFeedGroups, "HandleDidFailLoadingItems");
 		}
 		void HandleDidLoadItems (FeedGroup feedgroup, string lang, List<RssItem> items)
 		{
 			feedgroup.DidLoadItems -= HandleDidLoadItems;
+			if (Activity == null)
+				return;
 			UpdateList ((this.Activity as NewsActivity).ActiveFeedGroups, "HandleDidLoadItems");
 		}
 

@@ -187,6 +187,8 @@ namespace BrideDex.Fragments
 		void HandleDidFailLoadingItems (FeedGroup feedgroup, Exception ex)
 		{
 			feedgroup.DidFailLoadingItems -= HandleDidFailLoadingItems;
+			if (Activity == null)
+				return;
 
 			UpdateList (((TwitterActivity)Activity).ActiveFeedGroups, lang);
 		}
@@ -194,6 +196,8 @@ namespace BrideDex.Fragments
 		void HandleDidLoadItems (FeedGroup feedgroup, List<TwitterStatus> items)
 		{
 			feedgroup.DidLoadTwitterItems -= HandleDidLoadItems;
+			if (Activity == null)
+				return;
 
 			UpdateList (((TwitterActivity)Activity).ActiveFeedGroups, lang);
 		}

@@ -144,7 +144,7 @@ namespace BrideDex.Views
 
                     //draw day number
                     double fontMargin = (double)(System.Math.Floor(5 * Density));
-                    paint.TextSize = Convert.ToInt32((calendarItemHeight / 6) * (float)Density);
+                    paint.TextSize = Convert.ToInt32(calendarItemHeight / 6);
 
                     canvas.DrawText(item.Date.Day.ToString(), (float)System.Math.Ceiling((double)(x + fontMargin)), (float)System.Math.Ceiling((double)(y + paint.TextSize + fontMargin)), paint);
 

@@ -20,7 +20,9 @@ namespace BrideDex.Views
         }
         //------------------ Constructor ---------------------------------
         public MFTextView(Context context) : base(context)
-        { }
+        {
+            SetFont();
+        }
 
 
         public MFTextView(Context context, IAttributeSet attr)

@@ -53,5 +53,10 @@ namespace Java.IO
 			using (var s = new System.IO.FileStream (path, System.IO.FileMode.Append))
 				s.Write (buffer, 0, buffer.Length);
 		}
+
+		// Each Write opens and closes the file, so there is nothing left to release.
+		public void Close ()
+		{
+		}
 	}
 }

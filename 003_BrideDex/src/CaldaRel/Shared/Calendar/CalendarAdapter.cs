@@ -22,20 +22,31 @@ namespace CaldaRel.Shared.Calendar
         {
             new Thread(() =>
             {
-                lock(lockObject)
+                try
                 {
-                    if(Countries == null)
-                        Countries = Data.MonitorDB.GetCountries();
-
-                    if(Events == null)
+                    lock(lockObject)
                     {
-                        Events = Data.MonitorDB.GetEvents(lang);
+                        if(Countries == null)
+                            Countries = Data.MonitorDB.GetCountries();
 
-                        foreach(var ev in Events)
-                            ev.CountryObject = ev.country != null && ev.country.Length > 0 ? Countries.Where(it => it.iso == ev.country).FirstOrDefault() : null;
+                        if(Events == null)
+                        {
+                            Events = Data.MonitorDB.GetEvents(lang);
+
+                            foreach(var ev in Events)
+                                ev.CountryObject = ev.country != null && ev.country.Length > 0 ? Countries.Where(it => it.iso == ev.country).FirstOrDefault() : null;
+                        }
+
+                        successAction(getCalendarDataByMonthAndYear(month, year, filter));
                     }
+                }
+                catch (Exception ex)
+                {
+                    if (ex.InnerException != null)
+                        ex = ex.InnerException;
 
-                    successAction(getCalendarDataByMonthAndYear(month, year, filter));
+                    if (errorAction != null)
+                        errorAction(ex);
                 }
             }).Start();
         }

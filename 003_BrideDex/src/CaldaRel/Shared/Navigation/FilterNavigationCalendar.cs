@@ -234,8 +234,12 @@ namespace CaldaRel.Shared.Navigation
                 item.IsSelected = false;
             }
 
-            // The returned filter reflects the selections as read at the start, before any options
-            // were unselected above.
+            // Options unselected above leave the returned filter too, so it matches the selection shown.
+            filter.EventTypes.RemoveAll(it => irrelevantCategories.Any(c => c.Value == it.ToString()));
+            filter.Competences.RemoveAll(it => irrelevantCompetences.Any(c => Convert.ToInt32(c.Value) == it));
+            filter.Continents.RemoveAll(it => irrelevantContinents.Any(c => Convert.ToInt32(c.Value) == it));
+            filter.Countries.RemoveAll(it => irrelevantCountries.Any(c => c.Value == it));
+            filter.Cities.RemoveAll(it => irrelevantCities.Any(c => c.Value == it));
             return filter;
         }
 

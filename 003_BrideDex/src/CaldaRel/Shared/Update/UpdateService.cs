@@ -57,6 +57,7 @@ namespace CaldaRel.Shared.Update
                     string url = Constants.DBUpdateWeb + "UpdateDB.aspx" + "?" + "dbdate=" + dbDate.ToString("G", CultureInfo.InvariantCulture);
                     client.GetStringAsync(url).ContinueWith(arg =>
                     {
+                        client.Dispose();
                         if (arg.Status == TaskStatus.RanToCompletion)
                         {
                             string arg1 = arg.Result;
@@ -81,7 +82,7 @@ namespace CaldaRel.Shared.Update
 
                                             if (outputStream.Length > 1000)
                                             {
-                                                File.Create(OkFile);
+                                                File.Create(OkFile).Dispose();
                                                 copyOk = true;
                                             }
                                             else
@@ -90,6 +91,7 @@ namespace CaldaRel.Shared.Update
                                             }
                                         }
                                     }
+                                    client.Dispose();
                                     if (copyOk)
                                     {
                                         copyTempDB();

@@ -6,7 +6,7 @@ using Net.Hockeyapp.Android.Utils;
 
 namespace Example
 {
-	// The two binding parts (001_Com, 002_NetHockeyappAndroidUtils) called as the app calls them.
+	// The two binding parts (Com, NetHockeyappAndroidUtils) called as the app calls them.
 	static class Bindings
 	{
 		public static void Run ()

@@ -1,5 +1,5 @@
 // Stand-in for the Java class net.hockeyapp.android.utils.DeviceUtils of HockeyApp (the Java side
-// that 002's binding calls through JNIEnv): a context's app label and version code.
+// that NetHockeyappAndroidUtils' binding calls through JNIEnv): a context's app label and version code.
 using Android.Content;
 using Android.Runtime;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Java class net.hockeyapp.android.utils.FeedbackParser of HockeyApp (the Java
-// side that 002's binding calls through JNIEnv): reads a feedback answer in JSON.
+// side that NetHockeyappAndroidUtils' binding calls through JNIEnv): reads a feedback answer in JSON.
 using System;
 using System.Text.Json;
 using Android.Runtime;

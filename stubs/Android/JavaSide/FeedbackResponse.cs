@@ -1,7 +1,7 @@
 // Stand-in for HockeyApp's Java classes net.hockeyapp.android.objects.FeedbackResponse, Feedback
-// and FeedbackMessage (the Java side of 002's FeedbackResponse binding): a feedback answer, its
-// status and token and the feedback thread with its messages (required members: JSON without them
-// is not a feedback answer).
+// and FeedbackMessage (the Java side of NetHockeyappAndroidUtils' FeedbackResponse binding): a
+// feedback answer, its status and token and the feedback thread with its messages (required
+// members: JSON without them is not a feedback answer).
 using System.Collections.Generic;
 using Android.Runtime;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Java class com.bravobex.android.tracking.MediaCategories of the Bravobex
-// tracking SDK (the Java side that 001_Com's binding calls through JNIEnv): ten category strings.
+// tracking SDK (the Java side that Com's binding calls through JNIEnv): ten category strings.
 using Android.Runtime;
 
 namespace Android.JavaSide

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Job 1 and 2: the start up to the home screen, and the home screen's six entries.
+	// The start up to the home screen, and the home screen's six entries.
 	public class AppStartTests
 	{
 		[Fact]

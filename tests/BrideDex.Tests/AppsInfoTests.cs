@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Jobs 8 and 9: the Apps screen and the Info screen with its three tabs.
+	// The Apps screen and the Info screen with its three tabs.
 	public class AppsInfoTests
 	{
 		[Fact]

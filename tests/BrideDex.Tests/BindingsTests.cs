@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Job 11: the two binding parts, called as the app calls them.
+	// The two binding parts, called as the app calls them.
 	[Collection ("AppDirectory")]
 	public class BindingsTests
 	{

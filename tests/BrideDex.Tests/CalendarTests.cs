@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Job 7: the calendar (CalendarPagerActivity with MonthFragment, EventListFragment, EventFragment).
+	// The calendar (CalendarPagerActivity with MonthFragment, EventListFragment, EventFragment).
 	// The events lie in the month of the run: the tabs and pages are counted from today.
 	public class CalendarTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Job 5 and 6: the Multimedia screen's YouTube uploads with paging and the video player, and its
+	// The Multimedia screen's YouTube uploads with paging and the video player, and its
 	// Flickr sets with their grid and the image pager with share.
 	public class MultimediaTests
 	{

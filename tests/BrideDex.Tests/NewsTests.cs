@@ -9,7 +9,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Job 3: News. Channels from the database, the filter drawer and its kept choice, a channel's RSS
+	// News. Channels from the database, the filter drawer and its kept choice, a channel's RSS
 	// feed loaded when it opens, the error row's retry, and the article pager with share and open.
 	public class NewsTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BrideDexTests
 {
-	// Job 4: Twitter. Each channel's Twitter feed, loaded when the channel opens, with an error row for
+	// Twitter. Each channel's Twitter feed, loaded when the channel opens, with an error row for
 	// a feed that cannot be had; a status opens the article pager with share and open.
 	public class TwitterTests
 	{

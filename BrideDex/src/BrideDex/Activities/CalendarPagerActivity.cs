@@ -29,7 +29,7 @@ using Timer = System.Timers.Timer;
 namespace BrideDex.Activities
 {
 	[Activity (Label = "CalendarPagerActivity", Icon = "@drawable/ic_actionbar", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize, Theme = "@style/Theme.Messe_ffm_grey")]
-	public class CalendarPagerActivity : PagerPagerDrawerActivity
+	public class CalendarPagerActivity : PagerDrawerActivity
 	{
 		public const int   REQUESTCODE_SAVE_EVENT = 5;
 		public const int   OVERLAY_MODE_LIST = 0;

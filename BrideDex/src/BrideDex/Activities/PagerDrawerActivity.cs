@@ -22,8 +22,8 @@ using Com.Bravobex.Android.Tracking;
 
 namespace BrideDex.Activities
 {
-	[Activity (Label = "PagerPagerDrawerActivity")]			
-    public class PagerPagerDrawerActivity : SimplePagerActivity
+	[Activity (Label = "PagerDrawerActivity")]			
+    public class PagerDrawerActivity : SimplePagerActivity
 	{
 		protected Adapter.ExpandableAdapter mDrawerListAdapter;
 		protected DrawerLayout mDrawerLayout;

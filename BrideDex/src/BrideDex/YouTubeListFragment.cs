@@ -133,7 +133,7 @@ namespace BrideDex
 			switch (ContentType) {
 			case TYPE_VIDEO:
 					Android.Util.Log.Info (Tag, "LoadItems GetYoutubeVideos");
-						YouTubeAdapter.LoadUploadsAsync((YouTubePlaylistListResponse obj)=> {
+						YouTubeAdapter.LoadUploadsAsync((YouTubePlaylistListResponse response)=> {
 						if (Activity == null) {
 								return;
 						}
@@ -141,27 +141,27 @@ namespace BrideDex
 						Activity.RunOnUiThread(()=> {
 							_progressBar.Visibility = ViewStates.Gone;
 							}); // end of progress indicator hide
-						if (obj == null) {
+						if (response == null) {
 								_isLoading = false;
 								return;
 						}
 						// Add Items to existing video items
-						if (obj.nextPageToken == null)
+						if (response.nextPageToken == null)
 						{
 							((MultimediaActivity)Activity).NextPageTokenUploads = string.Empty;
 						}
 						else
 						{
-							((MultimediaActivity)Activity).NextPageTokenUploads = obj.nextPageToken;
+							((MultimediaActivity)Activity).NextPageTokenUploads = response.nextPageToken;
 						}
-						VideoItems.AddRange (obj.items);
+						VideoItems.AddRange (response.items);
 						UpdateList ();
 						_isLoading = false;				
 						}, ((MultimediaActivity)Activity).NextPageTokenUploads);		
 					break;
 			case TYPE_PLAYLISTS_LIST:
 						Android.Util.Log.Info (Tag, "LoadItems GetPlaylistVideos");	
-						YouTubeAdapter.LoadPlaylistsOverviewAsync((YouTubePlaylistOverviewResponse obj) => {
+						YouTubeAdapter.LoadPlaylistsOverviewAsync((YouTubePlaylistOverviewResponse response) => {
 						if (Activity == null) {
 								return;
 						}
@@ -169,19 +169,19 @@ namespace BrideDex
 						Activity.RunOnUiThread(()=> {
 							_progressBar.Visibility = ViewStates.Gone;
 							}); // end of progress indicator hide
-						if (obj == null) {
+						if (response == null) {
 								_isLoading = false;
 								return;
 						}
 						// Add Items to existing video items
-						PlaylistItems.AddRange (obj.items);
-						if (obj.nextPageToken == null)
+						PlaylistItems.AddRange (response.items);
+						if (response.nextPageToken == null)
 						{
 							((MultimediaActivity)Activity).NextPageTokenPlaylists = string.Empty;
 						}
 						else
 						{
-							((MultimediaActivity)Activity).NextPageTokenPlaylists = obj.nextPageToken;
+							((MultimediaActivity)Activity).NextPageTokenPlaylists = response.nextPageToken;
 						}
 						UpdateList ();
 						_isLoading = false;				
@@ -190,7 +190,7 @@ namespace BrideDex
 				case TYPE_PLAYLIST:
 				Android.Util.Log.Info("YouTubePlaylistFragment", 
 						"LoadItems " + PlValue.Id);
-						YouTubeAdapter.LoadPlaylistAsync(PlValue.Id, (YouTubePlaylistListResponse playlistItem) => {
+						YouTubeAdapter.LoadPlaylistAsync(PlValue.Id, (YouTubePlaylistListResponse response) => {
 						if (Activity == null) {
 								return;
 						}
@@ -198,21 +198,21 @@ namespace BrideDex
 						Activity.RunOnUiThread(()=> {
 							_progressBar.Visibility = ViewStates.Gone;
 							}); // end of progress indicator hide
-						if (playlistItem == null) {
+						if (response == null) {
 								_isLoading = false;
 								return;
 						}
 						Android.Util.Log.Info("YouTubePlaylistFragment", 
-						"Items loaded " +playlistItem.items.Count);
+						"Items loaded " +response.items.Count);
 						// Add Items to existing video items
-						PlaylistVideoItems.AddRange (playlistItem.items);
-						if (playlistItem.nextPageToken == null)
+						PlaylistVideoItems.AddRange (response.items);
+						if (response.nextPageToken == null)
 						{
 							((MultimediaActivity)Activity).NextPageTokenPlaylistVideos = string.Empty;
 						}
 						else
 						{
-							((MultimediaActivity)Activity).NextPageTokenPlaylistVideos = playlistItem.nextPageToken;
+							((MultimediaActivity)Activity).NextPageTokenPlaylistVideos = response.nextPageToken;
 						}
 						UpdateList ();
 						_isLoading = false;				
@@ -413,9 +413,9 @@ namespace BrideDex
 						break;
 				}
 			}
-			catch (KeyNotFoundException erre)
+			catch (KeyNotFoundException ex)
 			{
-				Android.Util.Log.Error("YouTubeListFragment", "OnListItemClick " + erre);
+				Android.Util.Log.Error("YouTubeListFragment", "OnListItemClick " + ex);
 			}
         }
 

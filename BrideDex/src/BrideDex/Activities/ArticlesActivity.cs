@@ -222,10 +222,10 @@ namespace BrideDex.Activities
 			string tmp1 = type.Equals(TYPE_TWITTER) ? "app.de.caldarel.aktuelles_auf_twitter" : "app.de.caldarel.aktuelle_meldungen";
 			var pageName = tmp1;
 			var linkId = "ID_Button_Share";
-			var data3 = new Dictionary<string, string>{{"ck9", url},{"cb5", "link_versendet_"+appName}};
+			var customData = new Dictionary<string, string>{{"ck9", url},{"cb5", "link_versendet_"+appName}};
 
 			// Send a custom event hit which has been customised in the custom action event dialog.
-			Bravobex.TrackAction(pageName, linkId, (IDictionary<string, string>)data3);
+			Bravobex.TrackAction(pageName, linkId, (IDictionary<string, string>)customData);
 		}
 
 		public override void OnBackPressed ()

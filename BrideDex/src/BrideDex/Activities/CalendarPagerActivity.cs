@@ -50,7 +50,7 @@ namespace BrideDex.Activities
 		protected bool SecondDrawerIsOpen;
 		protected FilterNavigationGroup SelectedFilterGroup;
 
-	    private List<string> tabTextIds = new List<string>();
+	    private List<string> tabTexts = new List<string>();
 	    private int InitTabIndex = -1;
 		public ObservableCollection<MonthValue> MonthItems { get; set; }
 
@@ -171,7 +171,7 @@ namespace BrideDex.Activities
 				});
 		}
 
-		protected void OnTimerElasped (object o, System.Timers.ElapsedEventArgs e)	
+		protected void OnTimerElapsed (object o, System.Timers.ElapsedEventArgs e)	
 		{			
 			Console.WriteLine ("tick " + ActionBar.TabCount);
 
@@ -203,7 +203,7 @@ namespace BrideDex.Activities
 
 		protected void InitData ()
 		{
-			tabTextIds = new List<string> ();
+			tabTexts = new List<string> ();
 			MonthItems = new ObservableCollection<MonthValue> ();
 			string today = DateUtils.GetDateByFormat (DateUtils.GetToday(), DateUtils.TIMESTAMP_MONTH_DE);
 			Log.Info ("CalendarPager", "InitData " + today);
@@ -225,7 +225,7 @@ namespace BrideDex.Activities
 				item.Add (MonthValue.KEY_TS, DateUtils.GetDateByFormat (date, DateUtils.TIMESTAMP_MONTH_DE));
 				if (iter <= 12)
 				{
-					tabTextIds.Add (monthTags [date.Month - 1] + " " + year);	
+					tabTexts.Add (monthTags [date.Month - 1] + " " + year);	
 				}
 				MonthItems.Add (item);
 			}
@@ -467,17 +467,17 @@ namespace BrideDex.Activities
 					{
 						if (TouchedDay != null)
 						{
-							foreach (var item1 in TouchedDay.SlotItems)
+							foreach (var slotItem in TouchedDay.SlotItems)
 							{
-								if (item1.Event.eventId.ToString ().Equals (item[ItemValue.KEY_ID]))
+								if (slotItem.Event.eventId.ToString ().Equals (item[ItemValue.KEY_ID]))
 								{
-									long   beginInMillis = DateUtils.GetMillisecondsSinceUnixEpoch (item1.Event.startDate.Year, item1.Event.startDate.Month, item1.Event.startDate.Day);
-									long   endInMillis = DateUtils.GetMillisecondsSinceUnixEpoch (item1.Event.endDate.Year, item1.Event.endDate.Month, item1.Event.endDate.Day);
+									long   beginInMillis = DateUtils.GetMillisecondsSinceUnixEpoch (slotItem.Event.startDate.Year, slotItem.Event.startDate.Month, slotItem.Event.startDate.Day);
+									long   endInMillis = DateUtils.GetMillisecondsSinceUnixEpoch (slotItem.Event.endDate.Year, slotItem.Event.endDate.Month, slotItem.Event.endDate.Day);
 
 									Log.Info (Tag, "OnEventClick " + beginInMillis + " / " + endInMillis);
 									try
 									{
-										SaveEvent (item1.Event.title, beginInMillis, endInMillis);
+										SaveEvent (slotItem.Event.title, beginInMillis, endInMillis);
 									} catch (Exception ex)
 									{
 										Log.Error (Tag, "OnEventItemClick Error SaveEvent " + ex);
@@ -964,10 +964,10 @@ namespace BrideDex.Activities
 
 			if (ActionBar.TabCount == 0)
 			{
-				for (var i = 0; i < tabTextIds.Count; i++)
+				for (var i = 0; i < tabTexts.Count; i++)
 				{
 					var tab = ActionBar.NewTab ()
-	                    .SetText (tabTextIds [i])
+	                    .SetText (tabTexts [i])
 	                    .SetTabListener (this);
 
 					RunOnUiThread (() =>
@@ -988,11 +988,11 @@ namespace BrideDex.Activities
 		public override void OnTabClick (ActionBar.Tab tab)
 		{
             Log.Debug("CalendarPager", "OnTabClick : " + tab.Text);
-			if (mViewPager != null && tabTextIds.IndexOf (tab.Text) != -1)
+			if (mViewPager != null && tabTexts.IndexOf (tab.Text) != -1)
 			{
-				mViewPager.SetCurrentItem (tabTextIds.IndexOf (tab.Text), true);
+				mViewPager.SetCurrentItem (tabTexts.IndexOf (tab.Text), true);
 			}
-			RefreshTabContent (tabTextIds.IndexOf (tab.Text));
+			RefreshTabContent (tabTexts.IndexOf (tab.Text));
 			CloseDrawers ();
 
 			TouchedDay = null;
@@ -1017,7 +1017,7 @@ namespace BrideDex.Activities
 
 
             Log.Debug("CalendarPager", "OnTabReselected " + tab.Text);
-            RefreshTabContent(tabTextIds.IndexOf(tab.Text));
+            RefreshTabContent(tabTexts.IndexOf(tab.Text));
 
 			CloseDrawers ();
         }

@@ -70,7 +70,7 @@ namespace BrideDex.Activities
 			set {photoSets = value;}
 		}
 
-		List<string> tabTextIds = new List<string>();
+		List<string> tabTexts = new List<string>();
 		private int InitTabIndex = -1;
 
 		#region "IImageActivityListener"
@@ -146,14 +146,14 @@ namespace BrideDex.Activities
 			base.UpdateViews(useTabNavigation);
 			if (ActionBar.TabCount == 0) {
 				// Create headline tabs
-				tabTextIds = new List<string>();
-				tabTextIds.Add(GetString(Resource.String.multimedia_youtube_uploads_header));
-				tabTextIds.Add(GetString(Resource.String.multimedia_flickr_header));
+				tabTexts = new List<string>();
+				tabTexts.Add(GetString(Resource.String.multimedia_youtube_uploads_header));
+				tabTexts.Add(GetString(Resource.String.multimedia_flickr_header));
 
-				for (int i = 0; i < tabTextIds.Count; i++)
+				for (int i = 0; i < tabTexts.Count; i++)
 				{
 					ActionBar.Tab tab = ActionBar.NewTab()
-						.SetText(tabTextIds[i])
+						.SetText(tabTexts[i])
 						.SetTabListener(this);
 					ActionBar.AddTab(tab);
 				}
@@ -167,16 +167,16 @@ namespace BrideDex.Activities
 		public override void OnTabClick(ActionBar.Tab tab)
 		{
 			Log.Debug ("MediaActivity", "OnTabClick : " + tab.Text);
-			if (mViewPager != null && tabTextIds.IndexOf (tab.Text) != -1) {
-				mViewPager.SetCurrentItem (tabTextIds.IndexOf (tab.Text), true);
+			if (mViewPager != null && tabTexts.IndexOf (tab.Text) != -1) {
+				mViewPager.SetCurrentItem (tabTexts.IndexOf (tab.Text), true);
 			}
-			RefreshTabContent (tabTextIds.IndexOf (tab.Text));
+			RefreshTabContent (tabTexts.IndexOf (tab.Text));
 		}
 
 		public override void OnTabReselected(ActionBar.Tab tab)
 		{
 			Log.Debug ("MediaActivity", "OnTabReselected " + tab.Text);
-			RefreshTabContent (tabTextIds.IndexOf (tab.Text));
+			RefreshTabContent (tabTexts.IndexOf (tab.Text));
 		}
 
 		private void RefreshTabContent(int tabIndex){

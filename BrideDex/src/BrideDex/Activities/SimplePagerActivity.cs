@@ -46,13 +46,13 @@ namespace BrideDex.Activities
 			ActionBar.SetDisplayShowCustomEnabled (true);
 			ActionBar.SetDisplayShowTitleEnabled (false);
 
-			var titleM = LayoutInflater.Inflate(Resource.Layout.ActionbarTitle, null);
-			var textView = titleM.FindViewById<TextView>(Resource.Id.mAction_bar);
+			var titleView = LayoutInflater.Inflate(Resource.Layout.ActionbarTitle, null);
+			var textView = titleView.FindViewById<TextView>(Resource.Id.mAction_bar);
 			if(textView != null)
 				textView.Text = title;
 
 			var lp = new ActionBar.LayoutParams(ActionBar.LayoutParams.WrapContent,ActionBar.LayoutParams.WrapContent);
-			ActionBar.SetCustomView(titleM, lp);
+			ActionBar.SetCustomView(titleView, lp);
 		}
 
 		protected override void OnCreate (Bundle bundle)

@@ -36,12 +36,12 @@ namespace BrideDex.Fragments
 
 		protected void GetContactData(){
 			MonitorDB.GetContactsAsync ((List<Contact> contacts) => {
-				foreach(Contact conact in contacts){
+				foreach(Contact contact in contacts){
 					ItemValue itemValue = new ItemValue();
-					itemValue.Add (ItemValue.KEY_HEADLINE, conact.headline);
-					itemValue.Add (ItemValue.KEY_MAIL, conact.mail);
-					itemValue.Add (ItemValue.KEY_NAME, conact.name);
-					itemValue.Add (ItemValue.KEY_PHONE, conact.phone);
+					itemValue.Add (ItemValue.KEY_HEADLINE, contact.headline);
+					itemValue.Add (ItemValue.KEY_MAIL, contact.mail);
+					itemValue.Add (ItemValue.KEY_NAME, contact.name);
+					itemValue.Add (ItemValue.KEY_PHONE, contact.phone);
 
 					ListData.Add(itemValue);
 				}
@@ -49,8 +49,8 @@ namespace BrideDex.Fragments
 				Activity.RunOnUiThread (() => {
 					mListAdapter.NotifyDataSetChanged();
 				});
-			}, (Exception obj) => {
-				Log.Error("InfoActivity", "GetContactData ex: "+obj);
+			}, (Exception ex) => {
+				Log.Error("InfoActivity", "GetContactData ex: "+ex);
 			});
 		}
 

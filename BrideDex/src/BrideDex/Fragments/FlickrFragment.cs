@@ -35,9 +35,9 @@ namespace BrideDex.Fragments
 
 
 
-		public class FlickrAdapterVideos : CustomListAdapter
+		public class FlickrAdapterPhotosets : CustomListAdapter
 		{
-			public FlickrAdapterVideos (Activity activity, ObservableCollection<JavaDictionary<string, string>> data) : base (activity, data)
+			public FlickrAdapterPhotosets (Activity activity, ObservableCollection<JavaDictionary<string, string>> data) : base (activity, data)
 			{
 			}
 
@@ -110,7 +110,7 @@ namespace BrideDex.Fragments
 		protected override CustomListAdapter InitAdapter ()
 		{
 
-			mListAdapter = new FlickrAdapterVideos (Activity, ListData);
+			mListAdapter = new FlickrAdapterPhotosets (Activity, ListData);
 
 			return mListAdapter;
 		}
@@ -161,7 +161,7 @@ namespace BrideDex.Fragments
 			isLoading = true;
 
 			Timer loadTimer = new Timer(20000);
-			loadTimer.Elapsed += OnTimerElasped;
+			loadTimer.Elapsed += OnTimerElapsed;
 			loadTimer.Start();
 
 			PhotoSets = new List<PhotoSet>();
@@ -212,12 +212,12 @@ namespace BrideDex.Fragments
 		}
 
 
-		protected void OnTimerElasped(object o, ElapsedEventArgs e)
+		protected void OnTimerElapsed(object o, ElapsedEventArgs e)
 		{
 			// Stop the timer so it will only happen once
 			((Timer)o).Stop();
 
-			Log.Info(Tag, "OnTimerElasped: "+isLoading);
+			Log.Info(Tag, "OnTimerElapsed: "+isLoading);
 			// Check whether any data has been loaded yet, if not then mark as failed load, just like the timeout happened on the load thread
 			if (isLoading)
 			{
@@ -297,7 +297,7 @@ namespace BrideDex.Fragments
 		protected override void NotifyList ()
 		{
 			Activity.RunOnUiThread (() => {
-				(mListAdapter as FlickrAdapterVideos).NotifyDataSetChanged();
+				(mListAdapter as FlickrAdapterPhotosets).NotifyDataSetChanged();
 			});
 		}
 

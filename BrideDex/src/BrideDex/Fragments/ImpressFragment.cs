@@ -47,8 +47,8 @@ namespace BrideDex.Fragments
 						t_disclaimer_text.Text = discl;
 					});
 				}
-			}, (Exception obj) => {
-				Log.Error("InfoActivity", "GetImpressData ex: "+obj);
+			}, (Exception ex) => {
+				Log.Error("InfoActivity", "GetImpressData ex: "+ex);
 			});
 		}
 

@@ -45,8 +45,8 @@ namespace BrideDex.Fragments
 						t_appinfo_version.Text = infoview.appinfo_version;
 					}
 				});
-			}, (Exception obj) => {
-				Log.Error("InfoActivity", "GetInfoscreenAsync ex: "+obj);
+			}, (Exception ex) => {
+				Log.Error("InfoActivity", "GetInfoscreenAsync ex: "+ex);
 			});
 		}
 

@@ -287,17 +287,17 @@ namespace BrideDex.Fragments
 						}
 					}
 
-					TextView text1 = (TextView)convertView.FindViewById(Android.Resource.Id.Message);
-					if (item.ContainsKey (ItemValue.KEY_MESSAGE) && text1 != null)
-						text1.TextFormatted = Html.FromHtml (item [ItemValue.KEY_MESSAGE]);
+					TextView messageView = (TextView)convertView.FindViewById(Android.Resource.Id.Message);
+					if (item.ContainsKey (ItemValue.KEY_MESSAGE) && messageView != null)
+						messageView.TextFormatted = Html.FromHtml (item [ItemValue.KEY_MESSAGE]);
 
-					TextView text2 = (TextView)convertView.FindViewById(Android.Resource.Id.Text1);
-					if(item.ContainsKey(ItemValue.KEY_TEXT1) && text2 != null)
-						text2.TextFormatted = Html.FromHtml (item [ItemValue.KEY_TEXT1]);
+					TextView dateView = (TextView)convertView.FindViewById(Android.Resource.Id.Text1);
+					if(item.ContainsKey(ItemValue.KEY_TEXT1) && dateView != null)
+						dateView.TextFormatted = Html.FromHtml (item [ItemValue.KEY_TEXT1]);
 
-					TextView text3 = (TextView)convertView.FindViewById(Android.Resource.Id.Text2);
-					if(item.ContainsKey(ItemValue.KEY_URL) && text3 != null)
-						text3.TextFormatted = Html.FromHtml (item [ItemValue.KEY_URL]);
+					TextView linkView = (TextView)convertView.FindViewById(Android.Resource.Id.Text2);
+					if(item.ContainsKey(ItemValue.KEY_URL) && linkView != null)
+						linkView.TextFormatted = Html.FromHtml (item [ItemValue.KEY_URL]);
 				} catch (Exception) {
 					
 				}
@@ -312,10 +312,10 @@ namespace BrideDex.Fragments
 
 				try {
 					string groupName = lstGroupID[groupPosition];
-					TextView text2 = (TextView)convertView.FindViewById(Android.Resource.Id.Text1);
-					if(groupName != null && text2 != null)
+					TextView titleView = (TextView)convertView.FindViewById(Android.Resource.Id.Text1);
+					if(groupName != null && titleView != null)
 					{		
-						text2.SetText(groupName, TextView.BufferType.Normal);
+						titleView.SetText(groupName, TextView.BufferType.Normal);
 					}
 				} catch (Exception e) {
 					Log.Error ("FeedAdapter", "No GroupViewItem " + e);

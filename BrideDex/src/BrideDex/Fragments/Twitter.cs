@@ -260,9 +260,9 @@ namespace BrideDex.Fragments
 						}
 					}
 
-					TextView textView1 = convertView.FindViewById<TextView> (Android.Resource.Id.Message);
-					if (item.ContainsKey (ItemValue.KEY_MESSAGE) && textView1 != null) {
-						textView1.TextFormatted = Android.Text.Html.FromHtml(item [ItemValue.KEY_MESSAGE]);
+					TextView textMessage = convertView.FindViewById<TextView> (Android.Resource.Id.Message);
+					if (item.ContainsKey (ItemValue.KEY_MESSAGE) && textMessage != null) {
+						textMessage.TextFormatted = Android.Text.Html.FromHtml(item [ItemValue.KEY_MESSAGE]);
 					}
 
 					TextView textDate = convertView.FindViewById<TextView> (Android.Resource.Id.Text1);

@@ -42,33 +42,33 @@ namespace BrideDex.Views
             paint.Color = _color;
 
             int plainItemMarginLeft = (int)(System.Math.Floor(5 * Density));
-            int plainItemMarginTop = (int)(System.Math.Ceiling(25 * Density));
-            int plainCornerWidth = (int)(System.Math.Floor((float)plainItemMarginTop * 0.5));
+            int plainItemMarginRight = (int)(System.Math.Ceiling(25 * Density));
+            int plainCornerWidth = (int)(System.Math.Floor((float)plainItemMarginRight * 0.5));
 
             switch (_itemType)
             {
                 case MFCalendarItemViewType.Start:
-                    canvas.DrawOval(new RectF(plainItemMarginLeft, 0, plainItemMarginTop, Height), paint);
+                    canvas.DrawOval(new RectF(plainItemMarginLeft, 0, plainItemMarginRight, Height), paint);
                     canvas.DrawRect(new RectF(plainItemMarginLeft + plainCornerWidth, 0, Width, Height), paint);
                     break;
                 case MFCalendarItemViewType.End:
-                    var rightEndedItemMarginLeft = Width - plainItemMarginLeft - plainItemMarginTop;
-                    var rightEndedItemMarginTop = Width - plainItemMarginLeft;
+                    var rightEndedItemMarginLeft = Width - plainItemMarginLeft - plainItemMarginRight;
+                    var rightEndedItemMarginRight = Width - plainItemMarginLeft;
                     //draw day marked item
-                    canvas.DrawOval(new RectF(rightEndedItemMarginLeft, 0, rightEndedItemMarginTop, Height), paint);
-                    canvas.DrawRect(new RectF(0, 0, rightEndedItemMarginTop - plainCornerWidth, Height), paint);
+                    canvas.DrawOval(new RectF(rightEndedItemMarginLeft, 0, rightEndedItemMarginRight, Height), paint);
+                    canvas.DrawRect(new RectF(0, 0, rightEndedItemMarginRight - plainCornerWidth, Height), paint);
                     break;
                 case MFCalendarItemViewType.Middle:
                     canvas.DrawRect(new RectF(0, 0, Width, Height), paint);
                     break;
                 case MFCalendarItemViewType.StartAndEnd:
-                    var rightItemMarginLeft = Width - plainItemMarginLeft - plainItemMarginTop;
-                    var rightItemMarginTop = Width - plainItemMarginLeft;
+                    var rightItemMarginLeft = Width - plainItemMarginLeft - plainItemMarginRight;
+                    var rightItemMarginRight = Width - plainItemMarginLeft;
                     //draw day marked item
-                    canvas.DrawOval(new RectF(plainItemMarginLeft, 0, plainItemMarginTop, Height), paint);
-                    canvas.DrawOval(new RectF(rightItemMarginLeft, 0, rightItemMarginTop, Height), paint);
+                    canvas.DrawOval(new RectF(plainItemMarginLeft, 0, plainItemMarginRight, Height), paint);
+                    canvas.DrawOval(new RectF(rightItemMarginLeft, 0, rightItemMarginRight, Height), paint);
 
-                    canvas.DrawRect(new RectF(plainItemMarginLeft + plainCornerWidth, 0, rightItemMarginTop - plainCornerWidth, Height), paint);
+                    canvas.DrawRect(new RectF(plainItemMarginLeft + plainCornerWidth, 0, rightItemMarginRight - plainCornerWidth, Height), paint);
                     break;
             }
         }
@@ -101,9 +101,9 @@ namespace BrideDex.Views
 
             if (_calendarData != null)
             {
-                var daysCountInCalendarMonth = System.Math.Ceiling((double)_calendarData.CalendarDays.Count / 7);
+                var weeksInCalendarMonth = System.Math.Ceiling((double)_calendarData.CalendarDays.Count / 7);
                 float calendarItemWidth = (float)(canvasWidth / 7f);
-                float calendarItemHeight = (float)(canvasHeight / daysCountInCalendarMonth);
+                float calendarItemHeight = (float)(canvasHeight / weeksInCalendarMonth);
 
                 Paint paint = new Paint();
                 Paint borderPaint = new Paint();

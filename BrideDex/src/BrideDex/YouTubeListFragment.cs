@@ -379,7 +379,7 @@ namespace BrideDex
 		protected override void NotifyList()
 		{
 			Activity.RunOnUiThread(() => {
-				(mListAdapter as YoutubeAdapterVideos).NotifyDataSetChanged();
+				mListAdapter.NotifyDataSetChanged();
 			});
 		}
 

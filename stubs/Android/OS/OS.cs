@@ -99,6 +99,7 @@ namespace Android.OS
 
 	public enum BuildVersionCodes
 	{
+		Honeycomb = 11,
 		Kitkat = 19,
 	}
 

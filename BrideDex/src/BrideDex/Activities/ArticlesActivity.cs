@@ -225,7 +225,7 @@ namespace BrideDex.Activities
 			var customData = new Dictionary<string, string>{{"ck9", url},{"cb5", "link_versendet_"+appName}};
 
 			// Send a custom event hit which has been customised in the custom action event dialog.
-			Bravobex.TrackAction(pageName, linkId, (IDictionary<string, string>)customData);
+			Bravobex.TrackAction(pageName, linkId, customData);
 		}
 
 		public override void OnBackPressed ()

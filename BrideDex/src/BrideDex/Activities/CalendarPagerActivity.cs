@@ -691,7 +691,7 @@ namespace BrideDex.Activities
 				var         filterGroup = filter.FilterGroups[i];
 				if (filterGroup.Title.Equals (item [ItemValue.KEY_HEADLINE]))
 				{
-					new Java.Lang.Thread (new Action (() =>
+					new Java.Lang.Thread (() =>
 						{
 							UpdateDrawerSecondList (filterGroup);
 							SelectedFilterGroup = filterGroup;
@@ -701,7 +701,7 @@ namespace BrideDex.Activities
 									mDrawerLayout.OpenDrawer (FindViewById (Resource.Id.drawer_list_2));
 									SecondDrawerIsOpen = true;
 								});
-						})).Run ();
+						}).Run ();
 
 
 					break;

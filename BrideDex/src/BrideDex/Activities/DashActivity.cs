@@ -49,7 +49,7 @@ namespace BrideDex.Activities
             {
                 if (arg.Status == TaskStatus.RanToCompletion)
                     CaldaRel.Data.MonitorDB.InitAsync(new SQLitePlatformAndroid(), ()=> {
-                        if ((int)Build.VERSION.SdkInt > 11)
+                        if (Build.VERSION.SdkInt > BuildVersionCodes.Honeycomb)
                             Thread.Sleep(500);
                     
                         

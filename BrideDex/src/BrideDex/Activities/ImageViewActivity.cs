@@ -82,12 +82,12 @@ namespace BrideDex.Activities
 
         protected void Update()
         {
-            RunOnUiThread(new System.Action(() =>
+            RunOnUiThread(() =>
             {
                 ((ImagesAdapter)mPagerAdapter).updateData(images);
                 mViewPager.SetCurrentItem(InitPos, false);
                 if (null != mProgressBar) { mProgressBar.Visibility = ViewStates.Gone; }
-            }));
+            });
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

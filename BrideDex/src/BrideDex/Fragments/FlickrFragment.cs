@@ -167,7 +167,7 @@ namespace BrideDex.Fragments
 			PhotoSets = new List<PhotoSet>();
 
 			Log.Info(Tag, "LoadData start Load thread: => ");
-			new Thread (new ThreadStart (() => {
+			new Thread (() => {
 
 				FlickrAdapter.GetPhotosetsAsync((response) => {
 					if (Activity == null) {
@@ -207,7 +207,7 @@ namespace BrideDex.Fragments
 
 				});
 
-			})).Start ();
+			}).Start ();
 			
 		}
 
@@ -297,7 +297,7 @@ namespace BrideDex.Fragments
 		protected override void NotifyList ()
 		{
 			Activity.RunOnUiThread (() => {
-				(mListAdapter as FlickrAdapterPhotosets).NotifyDataSetChanged();
+				mListAdapter.NotifyDataSetChanged();
 			});
 		}
 

@@ -287,15 +287,15 @@ namespace BrideDex.Fragments
 						}
 					}
 
-					TextView messageView = (TextView)convertView.FindViewById(Android.Resource.Id.Message);
+					TextView messageView = convertView.FindViewById<TextView>(Android.Resource.Id.Message);
 					if (item.ContainsKey (ItemValue.KEY_MESSAGE) && messageView != null)
 						messageView.TextFormatted = Html.FromHtml (item [ItemValue.KEY_MESSAGE]);
 
-					TextView dateView = (TextView)convertView.FindViewById(Android.Resource.Id.Text1);
+					TextView dateView = convertView.FindViewById<TextView>(Android.Resource.Id.Text1);
 					if(item.ContainsKey(ItemValue.KEY_TEXT1) && dateView != null)
 						dateView.TextFormatted = Html.FromHtml (item [ItemValue.KEY_TEXT1]);
 
-					TextView linkView = (TextView)convertView.FindViewById(Android.Resource.Id.Text2);
+					TextView linkView = convertView.FindViewById<TextView>(Android.Resource.Id.Text2);
 					if(item.ContainsKey(ItemValue.KEY_URL) && linkView != null)
 						linkView.TextFormatted = Html.FromHtml (item [ItemValue.KEY_URL]);
 				} catch (Exception) {
@@ -312,7 +312,7 @@ namespace BrideDex.Fragments
 
 				try {
 					string groupName = lstGroupID[groupPosition];
-					TextView titleView = (TextView)convertView.FindViewById(Android.Resource.Id.Text1);
+					TextView titleView = convertView.FindViewById<TextView>(Android.Resource.Id.Text1);
 					if(groupName != null && titleView != null)
 					{		
 						titleView.SetText(groupName, TextView.BufferType.Normal);

@@ -55,7 +55,7 @@ namespace BrideDex.Fragments
 				if (mListView != null) {
 					Log.Info ("Twitter-Frag", "Create adapter");
 					mListAdapter = new TwitterAdapter (Activity, ListGroups);
-					mListView.SetAdapter ((IExpandableListAdapter)mListAdapter);
+					mListView.SetAdapter (mListAdapter);
 				}
 			}
 		}
@@ -210,7 +210,7 @@ namespace BrideDex.Fragments
 			List<IParcelable> articles = new List<IParcelable> ();
 
 			var group = GetGroup (lstKeys [e.GroupPosition]);
-			if(group != null && ((ItemValue)group[e.ChildPosition])[ItemValue.KEY_TYPE].Equals(ItemValue.TYPE_DEFAULT)){
+			if(group != null && group[e.ChildPosition][ItemValue.KEY_TYPE].Equals(ItemValue.TYPE_DEFAULT)){
 			
 				for (int i = 0; i < group.Count; i++) {
 					ItemValue itemValue = group[i] as ItemValue;

@@ -41,7 +41,7 @@ namespace BrideDex.Views
                 // if there is no image.
                 int measuredWidth = View.MeasureSpec.GetSize(widthMeasureSpec);
               
-                int measuredHeight = (int)(Math.Ceiling((float)measuredWidth*(float)((float)drawable.IntrinsicHeight/(float)drawable.IntrinsicWidth)));
+                int measuredHeight = (int)(Math.Ceiling(measuredWidth*((float)drawable.IntrinsicHeight/drawable.IntrinsicWidth)));
                 this.SetMeasuredDimension(measuredWidth, measuredHeight);
                
             }

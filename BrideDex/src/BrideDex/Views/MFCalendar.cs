@@ -43,7 +43,7 @@ namespace BrideDex.Views
 
             int plainItemMarginLeft = (int)(System.Math.Floor(5 * Density));
             int plainItemMarginRight = (int)(System.Math.Ceiling(25 * Density));
-            int plainCornerWidth = (int)(System.Math.Floor((float)plainItemMarginRight * 0.5));
+            int plainCornerWidth = (int)(System.Math.Floor(plainItemMarginRight * 0.5));
 
             switch (_itemType)
             {
@@ -102,7 +102,7 @@ namespace BrideDex.Views
             if (_calendarData != null)
             {
                 var weeksInCalendarMonth = System.Math.Ceiling((double)_calendarData.CalendarDays.Count / 7);
-                float calendarItemWidth = (float)(canvasWidth / 7f);
+                float calendarItemWidth = canvasWidth / 7f;
                 float calendarItemHeight = (float)(canvasHeight / weeksInCalendarMonth);
 
                 Paint paint = new Paint();
@@ -143,10 +143,10 @@ namespace BrideDex.Views
                     }
 
                     //draw day number
-                    double fontMargin = (double)(System.Math.Floor(5 * Density));
+                    double fontMargin = System.Math.Floor(5 * Density);
                     paint.TextSize = Convert.ToInt32(calendarItemHeight / 6);
 
-                    canvas.DrawText(item.Date.Day.ToString(), (float)System.Math.Ceiling((double)(x + fontMargin)), (float)System.Math.Ceiling((double)(y + paint.TextSize + fontMargin)), paint);
+                    canvas.DrawText(item.Date.Day.ToString(), (float)System.Math.Ceiling(x + fontMargin), (float)System.Math.Ceiling(y + paint.TextSize + fontMargin), paint);
 
                     x = x + calendarItemWidth;
 

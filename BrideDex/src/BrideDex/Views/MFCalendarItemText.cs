@@ -21,7 +21,7 @@ namespace BrideDex.Views
             var paint = new Paint(PaintFlags.AntiAlias);
             paint.SetStyle(Paint.Style.Fill);
             paint.Color = Color.White;
-            paint.TextSize = (float)(int)(System.Math.Floor(20 * Density));
+            paint.TextSize = (float)System.Math.Floor(20 * Density);
             canvas.DrawText(EventTitle, (float)System.Math.Ceiling(15 * Density), (float)System.Math.Floor(16 * Density), paint);
         }
     }

@@ -219,8 +219,7 @@ namespace BrideDex.Activities
 			var type = intent.Extras.GetString (TYPE);
 			var url = intent.Extras.GetString (URL);
 
-			string tmp1 = type.Equals(TYPE_TWITTER) ? "app.de.caldarel.aktuelles_auf_twitter" : "app.de.caldarel.aktuelle_meldungen";
-			var pageName = tmp1;
+			var pageName = type.Equals(TYPE_TWITTER) ? "app.de.caldarel.aktuelles_auf_twitter" : "app.de.caldarel.aktuelle_meldungen";
 			var linkId = "ID_Button_Share";
 			var customData = new Dictionary<string, string>{{"ck9", url},{"cb5", "link_versendet_"+appName}};
 

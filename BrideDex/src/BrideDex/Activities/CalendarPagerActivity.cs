@@ -72,8 +72,7 @@ namespace BrideDex.Activities
 			base.OnCreate (bundle);
 
 
-			System.Collections.Generic.IDictionary<string, string> cContentGroups = BravobexHelper.CreateContentGroups("messekalender weltweit", "not-categorized", "not-categorized", "not-categorized");
-			Bravobex.TrackPage ("app.de.caldarel.messekalender_weltweit", cContentGroups);
+			Bravobex.TrackPage ("app.de.caldarel.messekalender_weltweit", BravobexHelper.CreateContentGroups("messekalender weltweit", "not-categorized", "not-categorized", "not-categorized"));
 
 			Log.Debug ("CalendarPager", "OnCreate bundle : " + bundle);
 			this.OverridePendingTransition (Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out);
@@ -428,8 +427,7 @@ namespace BrideDex.Activities
 				} else if (EventListFragment.ACTION_SAVE.Equals (action))
 				{
 					string pageName = "app.de.caldarel.messekalender_weltweit" + item[ItemValue.KEY_TEXT1];
-					string buttonName;
-					buttonName = "ID_Button_EventSpeichern";
+					string buttonName = "ID_Button_EventSpeichern";
 					IDictionary<String, String> bravobexCustomParams = new Dictionary<String, String>();
 					bravobexCustomParams.Add("ck6", item[ItemValue.KEY_TEXT1]);
 					bravobexCustomParams.Add("cb5", "event_gespeichert");
@@ -498,8 +496,7 @@ namespace BrideDex.Activities
 			if (Fragments.EventFragment.ACTION_OPEN_URL.Equals (action))
 			{
 				string pageName = "app.de.caldarel.messekalender_weltweit" + ev.title;
-				string buttonName;
-				buttonName = "ID_Button_WebseiteÖffnen";
+				string buttonName = "ID_Button_WebseiteÖffnen";
 				IDictionary<String, String> bravobexCustomParams = new Dictionary<String, String>();
 				bravobexCustomParams.Add("ck14", ev.title);
 				bravobexCustomParams.Add("cb5", "zur_webseite");
@@ -517,8 +514,7 @@ namespace BrideDex.Activities
 			} else if (Fragments.EventFragment.ACTION_SAVE.Equals (action))
 			{
 				string pageName = "app.de.caldarel.messekalender_weltweit" + ev.title;
-				string buttonName;
-				buttonName = "ID_Button_EventSpeichern";
+				string buttonName = "ID_Button_EventSpeichern";
 				IDictionary<String, String> bravobexCustomParams = new Dictionary<String, String>();
 				bravobexCustomParams.Add("ck6", ev.title);
 				bravobexCustomParams.Add("cb5", "event_gespeichert");

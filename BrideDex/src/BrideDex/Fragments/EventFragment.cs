@@ -81,9 +81,6 @@ namespace BrideDex.Fragments {
 
 			bg = view.FindViewById (Android.Resource.Id.Background);
 			MonitorDB.GetEvent (int.Parse (eventid), (ev) => {
-				if (ev.CountryObject != null) {
-					string country = ev.CountryObject.name_de;
-				}
 				EventLoaded (ev);
 			
 			}, ex => {

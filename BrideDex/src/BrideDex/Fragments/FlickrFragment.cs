@@ -129,8 +129,6 @@ namespace BrideDex.Fragments
 		protected override void ParseBundle (Bundle savedInstanceState)
 		{
 			base.ParseBundle (savedInstanceState);
-
-			var bundle = (savedInstanceState ?? Arguments);
 		}
 
 

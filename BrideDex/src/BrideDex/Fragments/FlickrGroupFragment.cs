@@ -57,9 +57,6 @@ namespace BrideDex.Fragments
 			gridView = view.FindViewById<GridView>(Resource.Id.gridview);
 
 			gridView.ItemClick += (object sender, AdapterView.ItemClickEventArgs e) => {
-
-				var photos = new List<IParcelable>();
-
 			};
 		}
 

@@ -36,15 +36,10 @@ namespace BrideDex.Fragments
 			MonitorDB.GetImprintAsync ((Imprint imprint) => {
 				if(imprint != null){
 					Activity.RunOnUiThread(()=>{
-						var title = imprint.title;
-						var desc = imprint.description;
-						var disclTitle = imprint.disclaimer_title;
-						var discl = imprint.disclaimer;
-
-						t_title.Text = title;
-						t_description.Text = desc;
-						t_disclaimer_title.Text = disclTitle;
-						t_disclaimer_text.Text = discl;
+						t_title.Text = imprint.title;
+						t_description.Text = imprint.description;
+						t_disclaimer_title.Text = imprint.disclaimer_title;
+						t_disclaimer_text.Text = imprint.disclaimer;
 					});
 				}
 			}, (Exception ex) => {

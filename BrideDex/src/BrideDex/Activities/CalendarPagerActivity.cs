@@ -248,8 +248,8 @@ namespace BrideDex.Activities
 				var				item = Items[position];
 				MonthFragment   fragment = new MonthFragment ();
 
-				args.PutString ("id", item [MonthValue.KEY_ID]);
-				args.PutInt ("pos", position);
+				args.PutString (BaseFragment.ARG_ID, item [MonthValue.KEY_ID]);
+				args.PutInt (BaseFragment.ARG_POS, position);
 				args.PutString (MonthFragment.ARG_TS, item [MonthValue.KEY_TS]);
 				args.PutString (MonthFragment.ARG_MONTH, item [MonthValue.KEY_MONTH]);
 				args.PutString (MonthFragment.ARG_YEAR, item [MonthValue.KEY_YEAR]);		
@@ -593,7 +593,7 @@ namespace BrideDex.Activities
 				Bundle args = new Bundle ();
 				args.PutString (EventListFragment.ARG_TITLE, touchedDay.Title);
 				args.PutBoolean (EventListFragment.ARG_SEARCHING, false);
-				args.PutString ("id", EventListFragment.Tag);
+				args.PutString (BaseFragment.ARG_ID, EventListFragment.Tag);
 				fragment.Arguments = args;
 				overlayMode = OVERLAY_MODE_LIST;
 				ShowOverlayFragment (fragment);
@@ -644,7 +644,7 @@ namespace BrideDex.Activities
 			args.PutString (EventListFragment.ARG_TITLE, "");
 			args.PutBoolean (EventListFragment.ARG_SEARCHING, true);
 
-			args.PutString ("id", EventListFragment.Tag);
+			args.PutString (BaseFragment.ARG_ID, EventListFragment.Tag);
 			fragment.Arguments = args;
 			ShowOverlayFragment (fragment);
 		}

@@ -233,7 +233,7 @@ namespace BrideDex.Activities
 			Intent intent = new Intent (this, typeof(VideoPlayerActivity));
 			intent.PutExtra (VideoPlayerActivity.EXTRA_URL, videoUrl);
 			intent.PutExtra (VideoPlayerActivity.EXTRA_VID, videoId);
-			StartActivityForResult (intent, 0);
+			StartActivityForResult (intent, FRAGMENT_ID_YOUTUBE);
 		}
 
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
@@ -286,8 +286,8 @@ namespace BrideDex.Activities
 					break;
 				}
 
-				args.PutString("id", order [position]);
-				args.PutInt("pos", position);
+				args.PutString(BaseFragment.ARG_ID, order [position]);
+				args.PutInt(BaseFragment.ARG_POS, position);
 
 				fragment.Arguments = args;
 				return fragment;

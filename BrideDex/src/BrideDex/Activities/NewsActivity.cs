@@ -48,7 +48,7 @@ namespace BrideDex.Activities
         public List<FeedGroup> ActiveFeedGroups {
             get {
                 return this.FeedGroups.Where (it => {
-                    return this.FilterNavigationStructure.FilterGroups.Where(at => at.Key == "filterfeeds_news").First().SelectedItems.Select(at => at.Value).Contains(it.groupid.ToString ());
+                    return this.FilterNavigationStructure.FilterGroups.Where(at => at.Key == FilterNavigationNews.KEY_FILTER).First().SelectedItems.Select(at => at.Value).Contains(it.groupid.ToString ());
                 }).OrderBy (it => { return it.position; }).ToList ();
             }
         }

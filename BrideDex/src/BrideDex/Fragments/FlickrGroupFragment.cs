@@ -98,7 +98,7 @@ namespace BrideDex.Fragments
 
 				if (convertView == null) {  // if it's not recycled, initialize some attributes
 					imageView = new SquareImageView(context);
-					imageView.LayoutParameters = new AbsListView.LayoutParams(-1, -1);
+					imageView.LayoutParameters = new AbsListView.LayoutParams(AbsListView.LayoutParams.MatchParent, AbsListView.LayoutParams.MatchParent);
 					imageView.SetScaleType (ImageView.ScaleType.CenterCrop);
 					imageView.SetBackgroundColor (context.Resources.GetColor(Resource.Color.app_background_light));
 					

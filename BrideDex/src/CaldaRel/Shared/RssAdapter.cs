@@ -107,7 +107,7 @@ namespace CaldaRel.Shared
 		{
 			get 
 			{
-				return "http://news.example/apps/bridge/v7/newsdetail.aspx?Link=" + Uri.EscapeDataString(link ?? "");
+				return Settings.Constants.BridgeNewsDetail + Uri.EscapeDataString(link ?? "");
 			}
 		}
 

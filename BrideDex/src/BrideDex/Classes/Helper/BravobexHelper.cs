@@ -5,6 +5,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
+using CaldaRel.Shared.Navigation;
 
 namespace BrideDex.Classes.Helper
 {
@@ -35,19 +36,19 @@ namespace BrideDex.Classes.Helper
 			var customParameters = new Dictionary<string, string>();
 			switch (filterTracker.FirstFilter)
 			{
-				case "filter_category":
+				case FilterNavigationCalendar.KEY_CATEGORY:
 					customParameters.Add("ck1", filterTracker.SecondFilter);
 					break;
-				case "filter_competence":
+				case FilterNavigationCalendar.KEY_COMPETENCE:
 					customParameters.Add("ck2", filterTracker.SecondFilter);
 					break;
-				case "filter_continent":
+				case FilterNavigationCalendar.KEY_CONTINENT:
 					customParameters.Add("ck3", filterTracker.SecondFilter);
 					break;
-				case "filter_country":
+				case FilterNavigationCalendar.KEY_COUNTRY:
 					customParameters.Add("ck4", filterTracker.SecondFilter);
 					break;
-				case "filter_city":
+				case FilterNavigationCalendar.KEY_CITY:
 					customParameters.Add("ck5", filterTracker.SecondFilter);
 					break;
 			}
